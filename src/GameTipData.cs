@@ -1,0 +1,14 @@
+[System.Serializable]
+public class GameTipData
+{
+	public string desc;
+
+	static public GameTipData LoadFromPlist(PList plist)
+	{
+		var data = new GameTipData();
+
+		data.desc = (string)plist["desc"];
+
+		return data;
+	}
+}

@@ -1,0 +1,18 @@
+[System.Serializable]
+public class MailData
+{
+	public string name;
+	public string desc;
+	public double time_limit;
+
+	static public MailData LoadFromPlist(PList plist)
+	{
+		var data = new MailData();
+
+		data.name = (string)plist["name"];
+		data.desc = (string)plist["desc"];
+		data.time_limit = (double)plist["time_limit"];
+
+		return data;
+	}
+}

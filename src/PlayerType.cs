@@ -1,0 +1,7 @@
+public enum PlayerType
+{
+    kUser,
+    kPet,
+    kNormalDungeonEnemy,
+    kGoldDungeonEnemy,
+}

@@ -1,0 +1,7 @@
+public enum SceneType
+{
+    kLogoScene,
+    kGame,
+    kChangeData,
+    kRefreshGame,
+}
