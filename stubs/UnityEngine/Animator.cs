@@ -1,0 +1,13 @@
+// Stand-in for the engine's Animator: records the state it was asked to play.
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        public string currentState { get; private set; }
+
+        public void Play(string stateName)
+        {
+            currentState = stateName;
+        }
+    }
+}
