@@ -1,0 +1,10 @@
+public enum AnalyticsAction
+{
+    Get_Reward,
+    Purchase_Product,
+    Purchase_StoreBuff,
+    Purchase_Treasure,
+    Refresh_TreasureStore,
+    ShowADVideo,
+    Summon_Treasure,
+}

@@ -1,0 +1,5 @@
+public enum AnalyticsCategory
+{
+    Consume_SkipADTicket,
+    Purchase_ItemStore,
+}

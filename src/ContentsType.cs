@@ -1,0 +1,5 @@
+public enum ContentsType
+{
+    kMonsterAttack,
+    kPetWar,
+}

@@ -1,0 +1,9 @@
+public enum CreatureAnimationType
+{
+    kIdle,
+    kRun,
+    kAttack,
+    kCriticalAttack,
+    kSkill,
+    kDie,
+}

@@ -1,0 +1,16 @@
+public enum CreatureStatType
+{
+    Attack,
+    MaxHealth,
+    AttackSpeed,
+    AttackDelay,
+    AttackRange,
+    MoveSpeed,
+    CriticalChance,
+    CriticalDamage,
+    AttackPowerRateForHammer,
+    AttackPowerRateForSword,
+    AttackPowerRateForBow,
+    AttackPowerRateForWand,
+    Max,
+}

@@ -1,0 +1,11 @@
+public enum CreatureState
+{
+    kIdle,
+    kIdleRun,
+    kRun,
+    kBattleIdle,
+    kAttack,
+    kSkill,
+    kDying,
+    kDie,
+}

@@ -1,0 +1,8 @@
+public enum CreatureType
+{
+    kCharacter,
+    kPet,
+    kNormalMonster,
+    kObject,
+    kPetWar,
+}

@@ -1,0 +1,12 @@
+namespace DSCommon
+{
+    public enum MissionGoalType
+    {
+        kAddSoulStone,
+        kAddHammer,
+        kAddSword,
+        kAddBow,
+        kAddWand,
+        kPurchaseTreasure,
+    }
+}

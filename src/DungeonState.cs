@@ -1,0 +1,5 @@
+public enum DungeonState
+{
+    kStop,
+    kPlay,
+}

@@ -1,0 +1,7 @@
+public enum OpenType
+{
+    kNormalDungeonLevel,
+    kReincarnationCount,
+    kCrystal,
+    kCharacterLevel,
+}

@@ -1,0 +1,6 @@
+public enum PassiveOwnerType
+{
+    kPet,
+    kBuffStore,
+    kReward,
+}

@@ -1,0 +1,8 @@
+public enum PetSortType
+{
+    Level,
+    Attack,
+    Health,
+    Symbol,
+    Type,
+}

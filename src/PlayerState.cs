@@ -1,0 +1,5 @@
+public enum PlayerState
+{
+    kEnter,
+    kPlay,
+}

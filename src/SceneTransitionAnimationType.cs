@@ -1,0 +1,6 @@
+public enum SceneTransitionAnimationType
+{
+    kBasic,
+    kFadeInOut,
+    kFadeInOutBlack,
+}

@@ -1,0 +1,6 @@
+public enum StockType
+{
+    kNone,
+    kDaily,
+    kMonthly,
+}

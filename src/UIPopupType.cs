@@ -1,0 +1,7 @@
+public enum UIPopupType
+{
+    kPurchaseGameSpeed,
+    kPurchaseHealthBuff,
+    kPurchasePetWarTicket,
+    kRankingRewardDetail,
+}
