@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            return this == (other as Object);
+            return other == null ? isNull(this) : ReferenceEquals(this, other);
         }
 
         public override int GetHashCode()
