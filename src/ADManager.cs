@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using GoogleMobileAds.Api;
-using DRABEROProtocol;
-using DRABEROUnity;
+using SPASProtocol;
+using SPASUnity;
 using PelbeLor.Library;
 
 /// <summary>
@@ -85,9 +85,9 @@ public class ADManager : TMonoSingleton<ADManager>
         {
             UIIndicator.Display(false);
         }
-        if (null != DRABEROUnityManager.Instance)
+        if (null != SPASUnityManager.Instance)
         {
-            DRABEROUnityManager.Instance.LogCustom("광고로드실패", args.Message, args.Message.ToString(), string.Empty, string.Empty, () => { }, error => { });
+            SPASUnityManager.Instance.LogCustom("광고로드실패", args.Message, args.Message.ToString(), string.Empty, string.Empty, () => { }, error => { });
 
         }
     }

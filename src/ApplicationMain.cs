@@ -1,6 +1,6 @@
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using DRABEROProtocol;
+using SPASProtocol;
 using PelbeLor.Library;
 using PelbeLor.Native;
 using System;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SPASProtocol;
 
 /// <summary>
 /// 네트워크 url 정보.
@@ -9,6 +10,8 @@ public class NetworkConfig
 
 	public static string serviceID = "YOUR_SERVICE_ID";
 	public static string serviceSecret = "YOUR_SERVICE_SECRET";
+	public static MarketType serviceMarketType = MarketType.GooglePlay;
+	public static DevicePlatformType servicePlatform = DevicePlatformType.Android;
 
 	/// <summary>
 	/// Request timeout is 15 seconds. Asset bundle timeout is 5 seconds.

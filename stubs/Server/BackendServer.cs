@@ -1,4 +1,4 @@
-// Stand-in for the game's backend server: an HttpListener on 127.0.0.1 that serves the asset bundle and its version.
+// Stand-in for the game's backend server: an HttpListener on 127.0.0.1 that answers the SPASProtocol requests and serves the asset bundle and its version.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace GameServer
 {
-    public class BackendServer : IDisposable
+    public partial class BackendServer : IDisposable
     {
         readonly HttpListener m_listener = new HttpListener();
         readonly string m_dataFolder;
@@ -112,7 +112,7 @@ namespace GameServer
                     buildBundle();
                     return m_bundle;
             }
-            return null;
+            return method == "POST" ? answerRequest(body) : null;
         }
 
         /// <summary>Zips the data folder; the version is a hash of the files' names and contents.</summary>

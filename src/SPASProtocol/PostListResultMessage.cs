@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace SPASProtocol
+{
+    [ProtoContract]
+    public class PostListResultMessage
+    {
+        [ProtoMember(1)]
+        public List<PostInfo> PostList { get; set; }
+    }
+}

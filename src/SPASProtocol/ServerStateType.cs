@@ -1,0 +1,7 @@
+namespace SPASProtocol
+{
+    public enum ServerStateType
+    {
+        kInvalid,
+    }
+}

@@ -1,0 +1,10 @@
+namespace SPASProtocol
+{
+    public enum ServiceState
+    {
+        Open,
+        Busy,
+        Disabled,
+        UnderCheck,
+    }
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace SPASProtocol
+{
+    [ProtoContract]
+    public class UserDataLoadRequestMessage
+    {
+    }
+}

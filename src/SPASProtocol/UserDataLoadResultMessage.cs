@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace SPASProtocol
+{
+    [ProtoContract]
+    public class UserDataLoadResultMessage
+    {
+        [ProtoMember(1)]
+        public string EncodedData { get; set; }
+    }
+}
