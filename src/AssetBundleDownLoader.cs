@@ -115,8 +115,8 @@ public class AssetBundleDownLoader : TMonoSingleton<AssetBundleDownLoader>
 
     private IEnumerator waitOrTimeOut(WWW www)
     {
-        float limit = Time.realtimeSinceStartup + (float)NetworkConfig.TimeOutAssetBundle.TotalSeconds;
-        while (!www.isDone && Time.realtimeSinceStartup < limit)
+        DateTime limit = DateTime.UtcNow + NetworkConfig.TimeOutAssetBundle;
+        while (!www.isDone && DateTime.UtcNow < limit)
         {
             yield return null;
         }

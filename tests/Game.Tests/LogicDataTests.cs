@@ -65,6 +65,7 @@ public class LogicDataTests
         var strings = TMonoSingleton<LogicDataManager>.Instance.StringBagStorage;
         strings.ChangeLanguage(SupportLanguage.kEnglish, true);
         Assert.Equal("from the bundle", strings.GetString("bundle_check"));
+        UnityEngine.Object.DestroyImmediate(TMonoSingleton<AssetBundleDownLoader>.Instance.gameObject);
     }
 
     [Fact]
