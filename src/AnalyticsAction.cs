@@ -7,4 +7,9 @@ public enum AnalyticsAction
     Refresh_TreasureStore,
     ShowADVideo,
     Summon_Treasure,
+    PetGrade_2,
+    PetGrade_3,
+    PetGrade_4,
+    PetGrade_5,
+    PetGrade_6,
 }

@@ -43,13 +43,13 @@ public class ClientTimeManager : TMonoSingleton<ClientTimeManager>, IPassiveTarg
 		{
 			// Option is a percent; fixed speed stays between 1 and 3, so e.g. option 50 raises 1
 			// to 1.5.
-			m_timeScale_Fix = Mathf.Clamp(m_timeScale_Fix + (passive.option * 0.01f), 1f, 3f);
+			m_timeScale_Fix = Mathf.Clamp(m_timeScale_Fix + ((float)passive.option * 0.01f), 1f, 3f);
 		}
 		else if (passive.targetType == PassiveTargetType.kGameSpeed_Add)
 		{
 			// The additive part stays between 0 and 3, so TimeScale without a forced value ranges
 			// 1 to 6.
-			m_timeScale_Add = Mathf.Clamp(m_timeScale_Add + (passive.option * 0.01f), 0f, 3f);
+			m_timeScale_Add = Mathf.Clamp(m_timeScale_Add + ((float)passive.option * 0.01f), 0f, 3f);
 		}
 
         updateTimeScale();
@@ -65,11 +65,11 @@ public class ClientTimeManager : TMonoSingleton<ClientTimeManager>, IPassiveTarg
 		{
 			// Clamping means ending a passive may not undo its exact start if the clamp cut it
 			// earlier.
-			m_timeScale_Fix = Mathf.Clamp(m_timeScale_Fix - (passive.option * 0.01f), 1f, 3f);
+			m_timeScale_Fix = Mathf.Clamp(m_timeScale_Fix - ((float)passive.option * 0.01f), 1f, 3f);
 		}
 		else if (passive.targetType == PassiveTargetType.kGameSpeed_Add)
 		{
-			m_timeScale_Add = Mathf.Clamp(m_timeScale_Add - (passive.option * 0.01f), 0f, 3f);
+			m_timeScale_Add = Mathf.Clamp(m_timeScale_Add - ((float)passive.option * 0.01f), 0f, 3f);
 		}
 
 		updateTimeScale();
@@ -132,9 +132,8 @@ public class ClientTimeManager : TMonoSingleton<ClientTimeManager>, IPassiveTarg
 		get
 		{
 			var utcTime = UtcTime;
-			// Midnight of the day before the first of the month, i.e. the start of the previous
-			// month's last day.
-			var lastWeekResetTime = utcTime.AddSeconds(-utcTime.TimeOfDay.TotalSeconds).AddDays(-(utcTime.Day));
+			// Midnight of the first of the month.
+			var lastWeekResetTime = utcTime.AddSeconds(-utcTime.TimeOfDay.TotalSeconds).AddDays(-(utcTime.Day - 1));
 			return lastWeekResetTime;
 		}
 	}

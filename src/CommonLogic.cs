@@ -574,10 +574,10 @@ public static class CommonLogic
 
                 if (rankType == RankType.kFixed)
                 {
-                    // baseRank starts at 0 and is only lowered, so with non-negative rank_max it
-                    // stays 0 and percentage entries use the raw rank. A totalUser of 0 gives
-                    // infinity or NaN, and no percentage entry matches.
-                    if (baseRank > contentsRankingDataList[i].rank_max)
+                    // baseRank keeps the largest fixed rank_max seen, so percentage entries
+                    // count only the ranks past the fixed ones. A totalUser of 0 gives infinity
+                    // or NaN, and no percentage entry matches.
+                    if (baseRank < contentsRankingDataList[i].rank_max)
                     {
                         baseRank = contentsRankingDataList[i].rank_max;
                     }
@@ -620,7 +620,7 @@ public static class CommonLogic
     /// These names go into server logs and must match what the server side expects. Unlisted types
     /// give an empty string.
     /// </summary>
-    public static string ConvertServerLogCurrencyName(CostType type)
+    public static string ConvertServerLogCurrencyName(this CostType type)
     {
         string resultString = string.Empty;
 

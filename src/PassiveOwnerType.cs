@@ -3,4 +3,5 @@ public enum PassiveOwnerType
     kPet,
     kBuffStore,
     kReward,
+    kCharacter,
 }

@@ -621,14 +621,10 @@ public class UserManager : TMonoSingleton<UserManager>
     }
 
     /// <summary>
-    /// Cost is always treated as a positive amount, so this method only ever adds. The double is
-    /// rounded to a whole number first.
+    /// A negative cost spends. The double is rounded to a whole number first.
     /// </summary>
     public void AddCost(CostType type, double cost)
     {
-        if (cost < 0)
-            cost *= -1;
-
         BigInteger addAmount = new BigInteger(cost.ToString("0"), 10);
 
         if (type == CostType.kGold)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ProtoBuf;
+using SPASProtocol.Utility;
 
 namespace SPASProtocol
 {

@@ -1,6 +1,7 @@
 // Stand-in for the backend's account record: auth, nickname, saved data, mailbox and used coupons.
 using System.Collections.Generic;
 using SPASProtocol;
+using SPASProtocol.Utility;
 
 namespace GameServer
 {

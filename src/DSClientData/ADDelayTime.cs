@@ -1,0 +1,10 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class ADDelayTime
+    {
+        public DateTime lastDisplayingTime;
+    }
+}

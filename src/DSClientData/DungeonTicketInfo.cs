@@ -1,0 +1,11 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class DungeonTicketInfo
+    {
+        public int current;
+        public DateTime nextChargeTime;
+    }
+}

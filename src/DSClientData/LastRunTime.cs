@@ -1,0 +1,10 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class LastRunTime
+    {
+        public DateTime time;
+    }
+}

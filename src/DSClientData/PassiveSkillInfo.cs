@@ -1,0 +1,11 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class PassiveSkillInfo
+    {
+        public int id;
+        public int level;
+    }
+}

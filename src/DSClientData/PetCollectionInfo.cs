@@ -1,0 +1,10 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class PetCollectionInfo
+    {
+        public int dataId;
+    }
+}

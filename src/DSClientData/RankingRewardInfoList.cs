@@ -1,0 +1,9 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class RankingRewardInfoList
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class RewardPassiveInfoList
+    {
+        public List<RewardPassiveInfo> rewardPassiveInfoList = new List<RewardPassiveInfo>();
+    }
+}

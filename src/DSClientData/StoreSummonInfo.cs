@@ -1,0 +1,11 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class StoreSummonInfo
+    {
+        public int storeSummonDataId;
+        public DateTime enableGachaTime;
+    }
+}

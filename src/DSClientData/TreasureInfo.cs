@@ -1,0 +1,11 @@
+using System;
+
+namespace DSClientData
+{
+    [Serializable]
+    public class TreasureInfo
+    {
+        public int dataId;
+        public int passiveLevel;
+    }
+}

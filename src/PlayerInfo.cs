@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class PlayerInfo
+{
+    public PlayerType type;
+    public List<CreatureInfo> creatureInfos = new List<CreatureInfo>();
+}

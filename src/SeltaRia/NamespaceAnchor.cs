@@ -1,0 +1,10 @@
+namespace SeltaRia
+{
+    /// <summary>
+    /// CreatureRenderer imports this namespace without using a type from it; this keeps the
+    /// import valid.
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}
