@@ -35,8 +35,8 @@ public class EffectManager : TMonoSingleton<EffectManager>
             {
                 // attack_up gets a starting size of 8 instead of 5, but otherwise the same
                 // UI/world parent rule.
-                var isUIEffect = (int)elem > 10000 ? true : false;
-                m_pool.Add(elem, new ObjectPool<EffectFunc>(8, Reusable, getCreateFunc(elem, isUIEffect ? parent : null), ResetEffect, DestroyEffect));
+                var isUIAttackUp = (int)elem > 10000 ? true : false;
+                m_pool.Add(elem, new ObjectPool<EffectFunc>(8, Reusable, getCreateFunc(elem, isUIAttackUp ? parent : null), ResetEffect, DestroyEffect));
                 continue;
             }
 

@@ -24,9 +24,27 @@ public class UIManager : TMonoSingleton<UIManager>
         m_uis.Clear();
     }
 
-    public void SetUI(UIType type, MonoBehaviour ui)
+    /// <summary>
+    /// Builds the UIs that the Scene table lists for the current scene, each from its prefab.
+    /// </summary>
+    public void InitializeCurrentSceneData()
     {
-        m_uis[type] = ui;
+        var sceneData = TMonoSingleton<LogicDataManager>.Instance.SceneDataStorage.SceneDataDict[TMonoSingleton<SceneManager>.Instance.CurrentScene];
+        foreach (var ui in sceneData.uiList)
+        {
+            var uiObject = (GameObject)Instantiate(Resources.Load<GameObject>(ui.Value));
+            m_uis[ui.Key] = uiObject.GetComponent<MonoBehaviour>();
+        }
+    }
+
+    public void DisposeOfCurrentSceneData()
+    {
+        foreach (var ui in m_uis.Values)
+        {
+            if (ui != null)
+                Destroy(ui.gameObject);
+        }
+        m_uis.Clear();
     }
 
     public MonoBehaviour GetUI(UIType type)

@@ -9,5 +9,10 @@ namespace UnityEngine
         {
             currentState = stateName;
         }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            currentState = stateName;
+        }
     }
 }

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using PelbeLor.Library;
+using UnityEngine;
+
+/// <summary>
+/// Keeps the background music and sound effects that are playing. Nothing is heard here.
+/// </summary>
+public class SoundManager : TMonoSingleton<SoundManager>
+{
+    public AudioClip CurrentBGM { get; private set; }
+
+    private HashSet<string> m_playingSFX = new HashSet<string>();
+
+    public override void Initialize()
+    {
+    }
+
+    public override void Destroy()
+    {
+    }
+
+    public void PlayBGM(AudioClip clip, float fadeTime, float volume, bool loop)
+    {
+        CurrentBGM = clip;
+    }
+
+    public void StopBGM()
+    {
+        CurrentBGM = null;
+    }
+
+    public void StopSFX(string name)
+    {
+        m_playingSFX.Remove(name);
+    }
+
+    /// <summary>
+    /// Stops everything, as on a scene change.
+    /// </summary>
+    public void Reset()
+    {
+        CurrentBGM = null;
+        m_playingSFX.Clear();
+    }
+}
