@@ -19,7 +19,7 @@ public class DungeonManager : TMonoSingleton<DungeonManager>
         m_dungeons.Clear();
     }
 
-    public Dungeon GetDungeon(DungeonType type)
+    private Dungeon getDungeon(DungeonType type)
     {
         Dungeon dungeon;
         if (!m_dungeons.TryGetValue(type, out dungeon))
@@ -32,11 +32,11 @@ public class DungeonManager : TMonoSingleton<DungeonManager>
 
     public Dungeon GetNormalDungeon()
     {
-        return GetDungeon(DungeonType.kNormal);
+        return getDungeon(DungeonType.kNormal);
     }
 
     public Dungeon GetCurrentDungeon()
     {
-        return GetDungeon(m_currentType);
+        return getDungeon(m_currentType);
     }
 }

@@ -15,7 +15,7 @@ public class UserPassive
         passive.SetTargets();
     }
 
-    public void RemovePassive(Passive passive)
+    private void removePassive(Passive passive)
     {
         passive.EndPassive();
         m_passives.Remove(passive);
@@ -70,7 +70,7 @@ public class UserPassive
     {
         var passive = GetPassives(PassiveOwnerType.kReward).Find(x => x.id == info.passiveId);
         if (passive != null)
-            RemovePassive(passive);
+            removePassive(passive);
     }
 
     private void removeRewardPassive(RewardPassiveInfo info)
@@ -78,12 +78,12 @@ public class UserPassive
         bool isGameSpeedBuff = (PassiveTargetType)info.passiveTargetType == PassiveTargetType.kGameSpeed_Fix;
         var passive = GetPassives(PassiveOwnerType.kReward).Find(x => isGameSpeedBuff ? x.targetType == PassiveTargetType.kGameSpeed_Fix : x.id == info.passiveId);
         if (passive != null)
-            RemovePassive(passive);
+            removePassive(passive);
     }
 
     public void ClearCharacterPassives()
     {
         foreach (var passive in GetPassives(PassiveOwnerType.kCharacter))
-            RemovePassive(passive);
+            removePassive(passive);
     }
 }

@@ -43,12 +43,6 @@ namespace PelbeLor.Library
             return m_currentProcessor;
         }
 
-        public void Update(float dt)
-        {
-            if (m_currentProcessor != null)
-                m_currentProcessor.Update(dt);
-        }
-
         public void Dispose()
         {
             if (m_currentProcessor != null)
