@@ -1,14 +1,37 @@
 using System;
+using System.Collections;
+using PelbeLor.Library;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// Puts the user's game settings in place before the game scene is loaded, then loads it.
+/// Before the game scene: reads every logic-data table, showing the progress, then hands over
+/// to the scene load.
 /// </summary>
 public class UserGameDefaultSetting : MonoBehaviour
 {
+    [SerializeField]
+    private Text m_textProgress;
+
     public void LoadingGameScene(Action loadScene)
     {
-        Application.targetFrameRate = ApplicationMain.TargetFrameRate;
+        StartCoroutine(loadingGameSceneRoutine(loadScene));
+    }
+
+    private IEnumerator loadingGameSceneRoutine(Action loadScene)
+    {
+        bool isDone = false;
+        StartCoroutine(TMonoSingleton<LogicDataManager>.Instance.CheckReadLogicData((done, progress) =>
+        {
+            m_textProgress.text = string.Format("{0:P0}", progress);
+            isDone = done;
+        }));
+
+        while (isDone == false)
+        {
+            yield return null;
+        }
+
         loadScene();
     }
 }

@@ -41,7 +41,7 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://"))
                 {
-                    m_bytes = File.ReadAllBytes(url.Substring("file://".Length));
+                    m_bytes = File.ReadAllBytes(new Uri(url).LocalPath);
                 }
                 else
                 {
