@@ -103,4 +103,12 @@ public class Dungeon : IPassiveTarget
                 break;
         }
     }
+
+    /// <summary>
+    /// The stage being played, as saved; the stores scale gold rewards by the normal dungeon's.
+    /// </summary>
+    public int Level
+    {
+        get { return ClientSaveData.LoadCurrentNormalDungeonLevel(); }
+    }
 }

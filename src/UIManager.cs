@@ -32,8 +32,12 @@ public class UIManager : TMonoSingleton<UIManager>
         var sceneData = TMonoSingleton<LogicDataManager>.Instance.SceneDataStorage.SceneDataDict[TMonoSingleton<SceneManager>.Instance.CurrentScene];
         foreach (var ui in sceneData.uiList)
         {
-            var uiObject = (GameObject)Instantiate(Resources.Load<GameObject>(ui.Value));
+            // Made inactive and kept before it wakes, so its views find it through GetUI.
+            var prefab = Resources.Load<GameObject>(ui.Value);
+            prefab.SetActive(false);
+            var uiObject = Instantiate(prefab);
             m_uis[ui.Key] = uiObject.GetComponent<MonoBehaviour>();
+            uiObject.SetActive(true);
         }
     }
 

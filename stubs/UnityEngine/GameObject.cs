@@ -93,6 +93,13 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(required.m_Type0) == null)
+                {
+                    AddComponent(required.m_Type0);
+                }
+            }
             var component = (Component)Activator.CreateInstance(type, true);
             component.m_gameObject = this;
             m_components.Add(component);

@@ -88,13 +88,9 @@ namespace UnityEngine
                 return null;
             }
             var prefab = new GameObject(Path.GetFileName(path), true);
-            foreach (var line in File.ReadAllLines(file))
+            var lines = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0).ToList();
+            foreach (var typeName in lines.Where(l => !l.Contains(':')))
             {
-                var typeName = line.Trim();
-                if (typeName.Length == 0)
-                {
-                    continue;
-                }
                 var type = FindType(typeName);
                 if (type == null)
                 {
@@ -102,6 +98,15 @@ namespace UnityEngine
                     continue;
                 }
                 prefab.AddComponent(type);
+            }
+            // "field: N" gives a serialized list or array of the root's components N blank elements.
+            foreach (var line in lines.Where(l => l.Contains(':')))
+            {
+                var parts = line.Split(':');
+                foreach (var component in prefab.m_components.ToArray())
+                {
+                    SerializedFill.FillElements(component, parts[0].Trim(), int.Parse(parts[1]));
+                }
             }
             return prefab;
         }

@@ -42,7 +42,35 @@ namespace UnityEngine
             }
         }
 
-        static object blank(Type type, string name, Component owner)
+        internal static void FillElements(Component component, string fieldName, int count)
+        {
+            foreach (var field in SerializedFields(component.GetType()))
+            {
+                if (field.Name != fieldName)
+                {
+                    continue;
+                }
+                var type = field.FieldType;
+                var elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var elements = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elementType));
+                for (int i = 0; i < count; ++i)
+                {
+                    elements.Add(blank(elementType, fieldName + i, component, true));
+                }
+                if (type.IsArray)
+                {
+                    var array = Array.CreateInstance(elementType, count);
+                    elements.CopyTo(array, 0);
+                    field.SetValue(component, array);
+                }
+                else
+                {
+                    field.SetValue(component, elements);
+                }
+            }
+        }
+
+        static object blank(Type type, string name, Component owner, bool own = false)
         {
             if (type.IsArray)
             {
@@ -66,7 +94,7 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(type))
             {
-                for (var t = owner.transform; t != null; t = t.parent)
+                for (var t = own ? null : owner.transform; t != null; t = t.parent)
                 {
                     var found = t.gameObject.GetComponent(type);
                     if (found != null)

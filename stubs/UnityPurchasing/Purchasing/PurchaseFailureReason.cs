@@ -1,0 +1,13 @@
+// Stand-in for Unity IAP's purchase failure reasons.
+namespace UnityEngine.Purchasing
+{
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        ProductUnavailable,
+        PaymentDeclined,
+        UserCancelled,
+        Unknown,
+    }
+}
