@@ -51,8 +51,10 @@ public class GameScene : IDisposable
         return PlayerLoop.Screen().Where(x => x.Contains(path)).Select(x => x.Substring(x.IndexOf(": ") + 2)).ToArray();
     }
 
+    /// <summary>Leaves the scene as a scene change does: popups, UI and game speed reset.</summary>
     public void Dispose()
     {
+        ClientTimeManager.Instance.SetDefaultTimeScale();
         UIManager.Instance.PopupController.ClearPopups();
         UIManager.Instance.DisposeOfCurrentSceneData();
         PlayerLoop.Step(Frames.Step);

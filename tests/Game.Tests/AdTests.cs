@@ -1,0 +1,29 @@
+using System;
+using PelbeLor.Library;
+using Xunit;
+
+/// <summary>
+/// ADManager's rewarded video in the game scene.
+/// </summary>
+public class AdTests : IDisposable
+{
+    readonly GameScene m_scene = new GameScene();
+
+    public void Dispose()
+    {
+        m_scene.Dispose();
+    }
+
+    [Fact]
+    public void ASkipTicketRewardsAtOnceAndWithoutOneTheVideoPlays()
+    {
+        var results = new System.Collections.Generic.List<string>();
+        m_scene.User.AddCost(CostType.kSkipADTicket, 1);
+
+        ADManager.Instance.ShowRewardVideo((rewarded, byTicket) => results.Add(rewarded + "/" + byTicket));
+        ADManager.Instance.ShowRewardVideo((rewarded, byTicket) => results.Add(rewarded + "/" + byTicket));
+
+        Assert.Equal(new[] { "True/True", "True/False" }, results);
+        Assert.Equal(new BigInteger(0), m_scene.User.GetCurrentCost(CostType.kSkipADTicket));
+    }
+}
