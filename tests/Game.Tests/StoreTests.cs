@@ -82,4 +82,21 @@ public class StoreTests : IDisposable
         Assert.Contains("Not enough Gold.", m_scene.Screen());
         Assert.Equal(0, m_scene.User.userPlayer.userPassive.GetPassives(PassiveOwnerType.kBuffStore).Count);
     }
+
+    [Fact]
+    public void TreasureStoreSellsARelicForSoulStonesAndSummonsAPetForFree()
+    {
+        m_scene.User.AddCost(CostType.kSoulStone, 100);
+        m_scene.Click("UIMainStoreView.Tab", "2");
+
+        m_scene.UI.GetComponentsInChildren<UITreasureStoreCell>()[0].Select();
+        Assert.Equal(new BigInteger(0), m_scene.User.SoulStone);
+        Assert.Single(m_scene.User.userTreasure.treasures);
+        PlayerLoop.Step(Frames.Step);
+        Assert.Equal(3, cells<UITreasureStoreCell>());
+
+        m_scene.UI.GetComponentsInChildren<UITreasureStoreCell>()[1].Select();
+        Assert.Single(m_scene.User.userPet.pets);
+        Assert.True(ClientSaveData.LoadTreasureStoreInfo().summonProducts[0].enableGachaTime > ClientTimeManager.Instance.UtcTime);
+    }
 }
