@@ -26,4 +26,16 @@ public class AdTests : IDisposable
         Assert.Equal(new[] { "True/True", "True/False" }, results);
         Assert.Equal(new BigInteger(0), m_scene.User.GetCurrentCost(CostType.kSkipADTicket));
     }
+
+    [Fact]
+    public void AClientPushIsScheduledAndCancelledByItsType()
+    {
+        var pushes = IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.ClientPushes;
+
+        ADManager.Instance.SetClientPush(3600, "Your pets are rested.", ADManager.PushType.B, true);
+        Assert.Equal("Your pets are rested.", pushes[(int)ADManager.PushType.B]);
+
+        ADManager.Instance.CancelClientPush(ADManager.PushType.B);
+        Assert.False(pushes.ContainsKey((int)ADManager.PushType.B));
+    }
 }
