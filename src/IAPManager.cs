@@ -73,8 +73,8 @@ public class IAPManager : TMonoSingleton<IAPManager>, IStoreListener
 
     /// <summary>
     /// Buys the IAP row's product for the store product. The result tells whether the store was
-    /// paid, with the purchase and the backend's answer to its receipt; a consumable is used up
-    /// once delivered.
+    /// paid and the backend validated the receipt, with the purchase and the backend's answer; a
+    /// consumable is used up once answered.
     /// </summary>
     public void IAPReadyRequest(int storeProductId, bool isConsumable, int iapId, Action<bool, PurchaseEventArgs, RequestErrorType> result)
     {
@@ -107,8 +107,8 @@ public class IAPManager : TMonoSingleton<IAPManager>, IStoreListener
     }
 
     /// <summary>
-    /// The store was paid: the purchase is delivered, and the backend is given its receipt,
-    /// whose answer comes with the result.
+    /// The store was paid: the backend is given its receipt, and the purchase counts only when
+    /// the backend validates it.
     /// </summary>
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
     {
@@ -127,7 +127,7 @@ public class IAPManager : TMonoSingleton<IAPManager>, IStoreListener
         if (m_isConsumable)
             m_storeController.ConfirmPendingPurchase(e.purchasedProduct);
         if (result != null)
-            result(true, e, error);
+            result(error == RequestErrorType.NONE, e, error);
     }
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using PelbeLor.Library;
@@ -35,7 +34,7 @@ public class CrystalStoreTests : System.IDisposable
     }
 
     [Fact]
-    public void AnUnpaidPurchaseGivesNothingAndAPaidOneMailsTheCrystalsAndTheBonus()
+    public void APurchaseGivesNothingUnpaidNorWhenTheBackendRefusesItsReceipt()
     {
         m_scene.Click("UIMainStoreView.Tab", "3");
 
@@ -45,10 +44,10 @@ public class CrystalStoreTests : System.IDisposable
 
         UnityPurchasing.SetNextPurchasePaid();
         m_scene.Click("UICrystalStoreCell.OnClickPurchaseButton");
-        Frames.Until(() => ClientSaveData.LoadPostInfoList().postInfoList.Count > 0);
+        Frames.Until(() => !UIIndicator.IsEnable());
 
-        Assert.Equal(new[] { 100.0, 10.0 }, ClientSaveData.LoadPostInfoList().postInfoList.Select(x => x.rewardInfo.amount));
-        Assert.Equal(1, ClientSaveData.LoadCrystalStoreInfo().products.Single(x => x.storeProductDataId == 401).soldCount);
+        Assert.Empty(ClientSaveData.LoadPostInfoList().postInfoList);
+        Assert.Equal(0, ClientSaveData.LoadCrystalStoreInfo().products.Single(x => x.storeProductDataId == 401).soldCount);
         Assert.Equal(new BigInteger(0), m_scene.User.Crystal);
     }
 }
