@@ -80,6 +80,16 @@ public class UserManager : TMonoSingleton<UserManager>
     {
         m_lastClearNormalDungeonLevel = ClientSaveData.LoadLastNormalDungeonLevel();
         playerPartyData = ClientSaveData.LoadPlayerPartyData();
+        Gold = ClientSaveData.LoadGold();
+        Crystal = ClientSaveData.LoadCrystal();
+        GoldenKey = ClientSaveData.LoadGoldenKey();
+        SoulStone = ClientSaveData.LoadSoulStone();
+        Hammer = ClientSaveData.LoadHammer();
+        Sword = ClientSaveData.LoadSword();
+        Bow = ClientSaveData.LoadBow();
+        Wand = ClientSaveData.LoadWand();
+        ReviveTicket = ClientSaveData.LoadReviveTicket();
+        ADSkipTicket = ClientSaveData.LoadADSkipTicket();
     }
 
     // 레벨 제한 해금 패시브 780001~780007은 여기서 다시 걸러준다

@@ -21,14 +21,6 @@ public class GameScene : IDisposable
         TMonoSingleton<LogicDataManager>.Instance.StringBagStorage.ChangeLanguage(SupportLanguage.kEnglish);
         User = UserManager.Instance;
         User.userPlayer = (UserPlayer)PlayerFactory.CreatePlayer(new PlayerInfo { type = PlayerType.kUser });
-        User.Gold = ClientSaveData.LoadGold();
-        User.Crystal = ClientSaveData.LoadCrystal();
-        User.GoldenKey = ClientSaveData.LoadGoldenKey();
-        User.SoulStone = ClientSaveData.LoadSoulStone();
-        User.Hammer = ClientSaveData.LoadHammer();
-        User.Sword = ClientSaveData.LoadSword();
-        User.Bow = ClientSaveData.LoadBow();
-        User.Wand = ClientSaveData.LoadWand();
         User.PlayRewardPassiveInfoList();
 
         // The scene change (SceneManager) sets the current scene before building its UI.

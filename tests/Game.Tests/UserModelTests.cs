@@ -25,14 +25,6 @@ public class UserModelTests : IDisposable
         TMonoSingleton<LogicDataManager>.Instance.ResetDataStorage();
         m_user = UserManager.Instance;
         m_user.userPlayer = (UserPlayer)PlayerFactory.CreatePlayer(new PlayerInfo { type = PlayerType.kUser });
-        m_user.Gold = ClientSaveData.LoadGold();
-        m_user.Crystal = ClientSaveData.LoadCrystal();
-        m_user.GoldenKey = ClientSaveData.LoadGoldenKey();
-        m_user.SoulStone = ClientSaveData.LoadSoulStone();
-        m_user.Hammer = ClientSaveData.LoadHammer();
-        m_user.Sword = ClientSaveData.LoadSword();
-        m_user.Bow = ClientSaveData.LoadBow();
-        m_user.Wand = ClientSaveData.LoadWand();
     }
 
     public void Dispose()
