@@ -31,6 +31,8 @@ public static class Program
         var uiRoot = new GameObject("UI Root");
         new GameObject("PopupCanvas").transform.SetParent(uiRoot.transform, false);
         new GameObject("ApplicationMain").AddComponent<ApplicationMain>();
+        // The scene shows the start button only once ApplicationMain allows play.
+        GameObject.Find("ApplicationMain/m_objectStartButton").SetActive(false);
 
         PlayerLoop.Run(commands, Console.Out);
 

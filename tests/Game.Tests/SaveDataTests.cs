@@ -18,7 +18,7 @@ public class SaveDataTests
         TMonoSingleton<LogicDataManager>.Instance.ResetDataStorage();
     }
 
-    static void saveSeason1Data(int version)
+    internal static void saveSeason1Data(int version)
     {
         ClientSaveData.DataVersion = version;
         ClientSaveData.SaveGold(999);
