@@ -3,7 +3,7 @@ public enum CreatureAnimationType
     kIdle,
     kRun,
     kAttack,
-    kCriticalAttack,
     kSkill,
+    kCriticalAttack,
     kDie,
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The creatures of one side, in party order: for the user, the hero first and then the pets.
+/// Each is built by CreatureFactory.
 /// </summary>
 public class CreatureGroup
 {
@@ -24,7 +25,7 @@ public class CreatureGroup
     /// </summary>
     public Creature AddCreature(CreatureInfo info, bool idle)
     {
-        var creature = createCreature(info);
+        var creature = CreatureFactory.CreateCreature(info);
         m_creatures.Add(creature);
         if (idle)
             creature.ChangeState(CreatureState.kIdle);
@@ -33,20 +34,9 @@ public class CreatureGroup
 
     public Creature InsertCreature(int index, CreatureInfo info)
     {
-        var creature = createCreature(info);
+        var creature = CreatureFactory.CreateCreature(info);
         m_creatures.Insert(index, creature);
         return creature;
-    }
-
-    /// <summary>
-    /// The user's hero and pets, without renderer or state processors: CreatureFactory, which adds
-    /// them, joins the build with the battle.
-    /// </summary>
-    private static Creature createCreature(CreatureInfo info)
-    {
-        if (info.type == CreatureType.kCharacter)
-            return new Character(null, info);
-        return new PetCreature(null, info);
     }
 
     public void AddCreatures(List<Creature> creatures)

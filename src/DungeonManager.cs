@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using PelbeLor.Library;
+using UnityEngine;
 
 /// <summary>
 /// Keeps one dungeon per type and which of them is being played; the normal dungeon is current
-/// until another is entered.
+/// until another is entered. When the game scene has loaded the normal dungeon starts, and each
+/// frame the dungeon in play runs its players.
 /// </summary>
 public class DungeonManager : TMonoSingleton<DungeonManager>
 {
@@ -12,11 +14,27 @@ public class DungeonManager : TMonoSingleton<DungeonManager>
 
     public override void Initialize()
     {
+        TMonoSingleton<SceneManager>.Instance.OnSceneLoaded += onSceneLoaded;
     }
 
     public override void Destroy()
     {
         m_dungeons.Clear();
+    }
+
+    private void onSceneLoaded(SceneType scene)
+    {
+        if (scene == SceneType.kGame)
+        {
+            StartNormalDungeon();
+            TMonoSingleton<EffectManager>.Instance.GenerateEffect();
+        }
+    }
+
+    public void StartNormalDungeon()
+    {
+        m_currentType = DungeonType.kNormal;
+        GetNormalDungeon().Start();
     }
 
     private Dungeon getDungeon(DungeonType type)
@@ -38,5 +56,12 @@ public class DungeonManager : TMonoSingleton<DungeonManager>
     public Dungeon GetCurrentDungeon()
     {
         return getDungeon(m_currentType);
+    }
+
+    private void Update()
+    {
+        var dungeon = GetCurrentDungeon();
+        if (dungeon.GetState() == DungeonState.kPlay)
+            dungeon.Update(Time.deltaTime);
     }
 }

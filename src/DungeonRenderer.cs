@@ -19,4 +19,9 @@ public class DungeonRenderer
     {
         return m_creatureParent;
     }
+
+    public void Dispose()
+    {
+        Object.Destroy(m_rootObject);
+    }
 }

@@ -1,7 +1,10 @@
+using PelbeLor.Library;
+
 /// <summary>
-/// A monster group entering a dungeon. Its creatures' own processors do the entering; the player only waits in this state.
+/// A monster group entering a dungeon: each monster appears at its place on the enemy side and
+/// runs at the party. The player plays from the next frame.
 /// </summary>
-public class NormalMonsterEnterProcessor : PelbeLor.Library.IStateProcessor
+public class NormalMonsterEnterProcessor : IStateProcessor
 {
     private NormalMonsterPlayer m_player;
 
@@ -12,10 +15,19 @@ public class NormalMonsterEnterProcessor : PelbeLor.Library.IStateProcessor
 
     public void Begin()
     {
+        var dungeon = TMonoSingleton<DungeonManager>.Instance.GetCurrentDungeon();
+        var positions = TMonoSingleton<LogicDataManager>.Instance.DungeonCreatureBatchDataStorage.BatchDataDict[dungeon.GetDungeonType()][m_player.GetPlayerInfo().type];
+        var creatures = m_player.GetCreatureGroup().GetCreatures();
+        for (int i = 0; i < creatures.Count; ++i)
+        {
+            dungeon.PlaceCreature(creatures[i], positions[i]);
+            creatures[i].ChangeState(CreatureState.kRun);
+        }
     }
 
     public void Update(float dt)
     {
+        m_player.ChangeState(PlayerState.kPlay);
     }
 
     public void End()

@@ -1,5 +1,6 @@
 /// <summary>
-/// A pet-war side entering its dungeon. Its creatures' own processors do the entering; the player only waits in this state.
+/// A pet-war side entering its dungeon: its pets run at the other side at once. The player plays
+/// from the next frame.
 /// </summary>
 public class PetPlayerEnterProcessor : PelbeLor.Library.IStateProcessor
 {
@@ -12,10 +13,13 @@ public class PetPlayerEnterProcessor : PelbeLor.Library.IStateProcessor
 
     public void Begin()
     {
+        foreach (var creature in m_player.GetCreatureGroup().GetCreatures())
+            creature.ChangeState(CreatureState.kRun);
     }
 
     public void Update(float dt)
     {
+        m_player.ChangeState(PlayerState.kPlay);
     }
 
     public void End()

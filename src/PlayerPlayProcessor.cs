@@ -1,5 +1,5 @@
 /// <summary>
-/// A player fighting: its play time runs.
+/// A player fighting: its play time runs and each of its creatures runs its own state.
 /// </summary>
 public class PlayerPlayProcessor : PelbeLor.Library.IStateProcessor
 {
@@ -17,6 +17,10 @@ public class PlayerPlayProcessor : PelbeLor.Library.IStateProcessor
     public void Update(float dt)
     {
         m_player.AddPlayTime(dt);
+
+        var creatures = m_player.GetCreatureGroup().GetCreatures();
+        for (int i = 0; i < creatures.Count; ++i)
+            creatures[i].GetStateController().Update(dt);
     }
 
     public void End()

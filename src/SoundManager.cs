@@ -29,6 +29,15 @@ public class SoundManager : TMonoSingleton<SoundManager>
         CurrentBGM = null;
     }
 
+    /// <summary>
+    /// A clip that was never loaded plays nothing.
+    /// </summary>
+    public void PlaySFX(AudioClip clip)
+    {
+        if (clip != null)
+            m_playingSFX.Add(clip.name);
+    }
+
     public void StopSFX(string name)
     {
         m_playingSFX.Remove(name);

@@ -1,7 +1,10 @@
+using PelbeLor.Library;
+
 /// <summary>
-/// The user's party entering a dungeon. Its creatures' own processors do the entering; the player only waits in this state.
+/// The user's party entering a dungeon: each creature takes its place in the dungeon's formation,
+/// slot by slot, and waits in battle stance. The player plays from the next frame.
 /// </summary>
-public class UserEnterProcessor : PelbeLor.Library.IStateProcessor
+public class UserEnterProcessor : IStateProcessor
 {
     private UserPlayer m_player;
 
@@ -12,10 +15,19 @@ public class UserEnterProcessor : PelbeLor.Library.IStateProcessor
 
     public void Begin()
     {
+        var dungeon = TMonoSingleton<DungeonManager>.Instance.GetCurrentDungeon();
+        var positions = TMonoSingleton<LogicDataManager>.Instance.DungeonCreatureBatchDataStorage.BatchDataDict[dungeon.GetDungeonType()][PlayerType.kUser];
+        var creatures = m_player.GetCreatureGroup().GetCreatures();
+        for (int i = 0; i < creatures.Count; ++i)
+        {
+            dungeon.PlaceCreature(creatures[i], positions[i]);
+            creatures[i].ChangeState(CreatureState.kBattleIdle);
+        }
     }
 
     public void Update(float dt)
     {
+        m_player.ChangeState(PlayerState.kPlay);
     }
 
     public void End()

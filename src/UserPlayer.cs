@@ -114,6 +114,18 @@ public class UserPlayer : Player
 
     public override void updatePlayTime(double dt) { }
 
+    /// <summary>
+    /// Each attack of the party also counts once toward every attack-rate passive.
+    /// </summary>
+    public override void AddAttackCount(Creature creature)
+    {
+        base.AddAttackCount(creature);
+
+        var passives = userPassive.GetPassives(PassiveConditionType.kAttackRate);
+        for (int i = 0; i < passives.Count; ++i)
+            passives[i].AddConditionCount(1);
+    }
+
     public override double GetRewardCost(MonsterPosGroupData posGroupData, out CostType costType)
     {
         costType = CostType.kInvalid;

@@ -4,6 +4,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string currentState { get; private set; }
+        public float speed = 1f;
 
         public void Play(string stateName)
         {

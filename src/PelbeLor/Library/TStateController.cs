@@ -43,6 +43,12 @@ namespace PelbeLor.Library
             return m_currentProcessor;
         }
 
+        public void Update(float dt)
+        {
+            if (m_currentProcessor != null)
+                m_currentProcessor.Update(dt);
+        }
+
         public void Dispose()
         {
             if (m_currentProcessor != null)
