@@ -25,10 +25,7 @@ public class DungeonManager : TMonoSingleton<DungeonManager>
     private void onSceneLoaded(SceneType scene)
     {
         if (scene == SceneType.kGame)
-        {
             StartNormalDungeon();
-            TMonoSingleton<EffectManager>.Instance.GenerateEffect();
-        }
     }
 
     public void StartNormalDungeon()

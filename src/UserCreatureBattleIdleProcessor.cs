@@ -2,8 +2,8 @@ using PelbeLor.Library;
 using UnityEngine;
 
 /// <summary>
-/// Battle stance: the creature stands in its place and attacks the nearest living opponent once
-/// that one comes into range.
+/// Battle stance: the creature stands in its place until opponents show up, then attacks the
+/// nearest one in range or, with none in range yet, goes into its idle run.
 /// </summary>
 public class UserCreatureBattleIdleProcessor : IStateProcessor
 {
@@ -24,10 +24,13 @@ public class UserCreatureBattleIdleProcessor : IStateProcessor
     public void Update(float dt)
     {
         var target = TMonoSingleton<DungeonManager>.Instance.GetCurrentDungeon().GetNearestOpponent(m_parent);
-        if (target != null && Vector2.Distance(m_parent.GetRenderer().GetPosition(), target.GetRenderer().GetPosition()) <= m_attackRange)
-        {
+        if (target == null)
+            return;
+
+        if (Vector2.Distance(m_parent.GetRenderer().GetPosition(), target.GetRenderer().GetPosition()) <= m_attackRange)
             m_parent.ChangeState(CreatureState.kAttack);
-        }
+        else
+            m_parent.ChangeState(CreatureState.kIdleRun);
     }
 
     public void End()
