@@ -2,7 +2,7 @@ using PelbeLor.Library;
 
 /// <summary>
 /// A monster of the enemy side: attack and health come with its info, the rest from the monster
-/// table. Its renderer goes back to MonsterGroupManager's pool when it is disposed.
+/// table.
 /// </summary>
 public class NormalMonsterCreature : Creature
 {
@@ -18,15 +18,5 @@ public class NormalMonsterCreature : Creature
     public override bool IsEnemy()
     {
         return true;
-    }
-
-    public override void Dispose()
-    {
-        if (m_isDisposed)
-            return;
-
-        m_stateController.Dispose();
-        TMonoSingleton<MonsterGroupManager>.Instance.FreeMonsterRenderer(m_renderer);
-        m_isDisposed = true;
     }
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// A monster's renderer, from the prefab Monster/(id), pooled by MonsterGroupManager.
+/// A monster's renderer, from the prefab Monster/(id), pooled by MonsterGroupManager: disposed,
+/// it goes back to the pool.
 /// </summary>
 public class NormalMonsterRenderer : CreatureRenderer
 {
@@ -14,5 +15,10 @@ public class NormalMonsterRenderer : CreatureRenderer
         setAnimationLength(CreatureAnimationType.kRun, 0.6f);
         setAnimationLength(CreatureAnimationType.kAttack, 0.6f);
         setAnimationLength(CreatureAnimationType.kDie, 0.8f);
+    }
+
+    public override void Dispose()
+    {
+        PelbeLor.Library.TMonoSingleton<MonsterGroupManager>.Instance.FreeMonsterRenderer(this);
     }
 }
