@@ -100,7 +100,7 @@ public static class ClientSaveData
     /// </summary>
     public static ulong GetNextPetInstanceId()
     {
-        ulong id = GetLastPetInstanceId() + 1;
+        ulong id = lastInstanceId() + 1;
         SetLastPetInstanceId(id);
         return id;
     }
@@ -108,9 +108,17 @@ public static class ClientSaveData
     public static void SetLastHeroInstanceId(ulong id) { PlayerPrefs.SetString("lastheroinstanceid", id.ToString()); }
     public static ulong GetNextHeroInstanceId()
     {
-        ulong id = loadULong("lastheroinstanceid") + 1;
+        ulong id = lastInstanceId() + 1;
         SetLastHeroInstanceId(id);
         return id;
+    }
+
+    /// <summary>
+    /// A party finds its hero and pets by instance id, so heroes and pets draw from one sequence.
+    /// </summary>
+    private static ulong lastInstanceId()
+    {
+        return Math.Max(GetLastPetInstanceId(), loadULong("lastheroinstanceid"));
     }
     #endregion
 

@@ -90,6 +90,12 @@ public class UserManager : TMonoSingleton<UserManager>
         Wand = ClientSaveData.LoadWand();
         ReviveTicket = ClientSaveData.LoadReviveTicket();
         ADSkipTicket = ClientSaveData.LoadADSkipTicket();
+
+        userPlayer = (UserPlayer)PlayerFactory.CreatePlayer(new PlayerInfo { type = PlayerType.kUser });
+        userPet.AddPetList(ClientSaveData.LoadPetGrowthInfoList(true).petInfoList.ConvertAll(x => new Pet(x)));
+        userPet.AddPetPassives();
+        ClientSaveData.LoadTreasureInfoList(true).treasureInfoList.ForEach(x => userTreasure.AddTreasure(new Treasure(x), false));
+        PlayRewardPassiveInfoList();
     }
 
     // 레벨 제한 해금 패시브 780001~780007은 여기서 다시 걸러준다

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -46,8 +47,19 @@ public static class Frames
         done();
     }
 
+    /// <summary>
+    /// A new start of the program: every object of the last test, kept across scenes or not,
+    /// is gone, and the save is an empty folder.
+    /// </summary>
     public static string FreshDataFolder()
     {
+        var roots = (System.Collections.Generic.List<GameObject>)typeof(GameObject).GetField("s_roots", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        foreach (var root in roots.ToArray())
+        {
+            UnityEngine.Object.DestroyImmediate(root);
+        }
+        DSAudioClipBox.ResetSceneAudioClips();
+        Time.timeScale = 1f;
         var path = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(path);
         Environment.SetEnvironmentVariable(Application.PersistentDataPathVariable, path);

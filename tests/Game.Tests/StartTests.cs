@@ -129,6 +129,7 @@ public class StartTests : IDisposable
         Assert.True(File.Exists(Path.Combine(m_folder, "logicdata")));
         Assert.True(PlayerPrefs.HasKey("prologuedisplayed"));
         Assert.NotNull(TMonoSingleton<UIManager>.Instance.GetUI(UIType.kGame));
+        Frames.Until(() => UserManager.Instance.Gold > new BigInteger(0));
 
         quit();
         boot();
