@@ -10,8 +10,8 @@ using Xunit;
 
 /// <summary>
 /// The normal dungeon of the game scene, run frame by frame: each test starts from an empty save
-/// whose party is hero 1 and one pet, and plays the dungeon from its first stage. The game scene
-/// is loaded once; the dungeon then starts over for each test.
+/// whose party is hero 1 and one pet, loads the game scene and plays the dungeon from its first
+/// stage.
 /// </summary>
 public class BattleTests : IDisposable
 {
@@ -23,8 +23,6 @@ public class BattleTests : IDisposable
         Frames.FreshDataFolder();
         TMonoSingleton<LogicDataManager>.Instance.ResetDataStorage();
         m_user = UserManager.Instance;
-        m_user.userPlayer = (UserPlayer)PlayerFactory.CreatePlayer(new PlayerInfo { type = PlayerType.kUser });
-        m_user.Gold = ClientSaveData.LoadGold();
 
         var hero = new Hero(100, 1, 0, 0);
         m_user.userHero.heroes.Add(hero);
@@ -34,14 +32,8 @@ public class BattleTests : IDisposable
         ClientSaveData.SavePlayerPartyData(m_user.playerPartyData);
 
         m_dungeon = DungeonManager.Instance.GetNormalDungeon();
-        if (SceneManager.Instance.CurrentScene != SceneType.kGame)
-        {
-            SceneManager.Instance.ChangeScene(SceneType.kGame);
-            Frames.Until(() => m_dungeon.GetUser() == m_user.userPlayer);
-            // The game scene's content the effects hang under.
-            new GameObject("UIEffectParent");
-            EffectManager.Instance.GenerateEffect();
-        }
+        SceneManager.Instance.ChangeScene(SceneType.kGame);
+        Frames.Until(() => !SceneManager.Instance.IsLoading);
         DungeonManager.Instance.StartNormalDungeon();
     }
 

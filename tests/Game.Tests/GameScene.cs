@@ -20,8 +20,6 @@ public class GameScene : IDisposable
         TMonoSingleton<LogicDataManager>.Instance.ResetDataStorage();
         TMonoSingleton<LogicDataManager>.Instance.StringBagStorage.ChangeLanguage(SupportLanguage.kEnglish);
         User = UserManager.Instance;
-        User.userPlayer = (UserPlayer)PlayerFactory.CreatePlayer(new PlayerInfo { type = PlayerType.kUser });
-        User.PlayRewardPassiveInfoList();
 
         // The scene change (SceneManager) sets the current scene before building its UI.
         typeof(SceneManager).GetField("m_currentScene", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SceneManager.Instance, SceneType.kGame);

@@ -24,7 +24,6 @@ public class UserModelTests : IDisposable
         Frames.FreshDataFolder();
         TMonoSingleton<LogicDataManager>.Instance.ResetDataStorage();
         m_user = UserManager.Instance;
-        m_user.userPlayer = (UserPlayer)PlayerFactory.CreatePlayer(new PlayerInfo { type = PlayerType.kUser });
     }
 
     public void Dispose()
