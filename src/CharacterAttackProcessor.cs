@@ -314,8 +314,8 @@ public class CharacterAttackProcessor : IStateProcessor
 
 		var criticalChance = m_parent.Stat.GetCurrentStat(CreatureStatType.CriticalChance);
 		bool isCritical = false;
-        // Critical chance is in hundredths of a percent, so 2500 is passed as 25, a 25% chance.
-        // Critical damage is a percentage: 200 doubles the damage.
+        // Critical chance is a percentage, so 25 is passed as 0.25. Critical damage is also a
+        // percentage: 200 doubles the damage.
         if(criticalChance > 0)
         {
             double chance = double.Parse(criticalChance.ToString());

@@ -85,7 +85,7 @@ public class EffectManager : TMonoSingleton<EffectManager>
 
     public EffectFunc GetEffect(EffectType type)
     {
-        // Types skipped in GenerateEffect fall through to null; a call before it finds no pool.
+        // Types skipped in GenerateEffect, and any call made before it, fall through to null.
         if (m_pool.ContainsKey(type))
             return m_pool[type].PopObject();
 
