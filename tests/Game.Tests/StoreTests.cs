@@ -80,7 +80,7 @@ public class StoreTests : IDisposable
         m_scene.Click("UIBuffStoreCell.OnClickPurchaseButton");
 
         Assert.Contains("Not enough Gold.", m_scene.Screen());
-        Assert.Equal(0, m_scene.User.userPlayer.userPassive.GetPassives(PassiveOwnerType.kBuffStore).Count);
+        Assert.Empty(m_scene.User.userPlayer.userPassive.GetPassives(PassiveOwnerType.kBuffStore));
     }
 
     [Fact]
