@@ -29,6 +29,11 @@ public class AssetBundleDownLoader : TMonoSingleton<AssetBundleDownLoader>
         get { return Path.Combine(Application.persistentDataPath, m_kBundleName); }
     }
 
+    private bool keptIsCurrent
+    {
+        get { return m_remoteVersion == PlayerPrefs.GetString(m_kVersionKey, null) && File.Exists(bundlePath); }
+    }
+
     /// <summary>
     /// The bundle last downloaded, or null when there is none.
     /// </summary>
@@ -77,7 +82,7 @@ public class AssetBundleDownLoader : TMonoSingleton<AssetBundleDownLoader>
         }
         www.Dispose();
 
-        result(m_remoteVersion != null && (m_remoteVersion != PlayerPrefs.GetString(m_kVersionKey, null) || !File.Exists(bundlePath)));
+        result(m_remoteVersion != null && !keptIsCurrent);
     }
 
     /// <summary>
@@ -86,7 +91,7 @@ public class AssetBundleDownLoader : TMonoSingleton<AssetBundleDownLoader>
     /// </summary>
     public IEnumerator Download(Action<bool> done)
     {
-        if (m_remoteVersion == null || (m_remoteVersion == PlayerPrefs.GetString(m_kVersionKey, null) && File.Exists(bundlePath)))
+        if (m_remoteVersion == null || keptIsCurrent)
         {
             done(File.Exists(bundlePath));
             yield break;
