@@ -180,7 +180,9 @@ public class ADManager : TMonoSingleton<ADManager>
     #region Banner
     public void InitBottomBanner()
     {
-
+        bottomBanner = new BannerView(bannerUnitId, AdSize.SmartBanner, AdPosition.Bottom);
+        bottomBanner.OnAdLoaded += BottomBanner_OnAdLoaded;
+        bottomBanner.LoadAd(new AdRequest.Builder().Build());
     }
 
     private void BottomBanner_OnAdLoaded(object sender, EventArgs e)
@@ -198,11 +200,13 @@ public class ADManager : TMonoSingleton<ADManager>
     public void ShowBottomBanner()
     {
         autoShow = true;
+        bottomBanner.Show();
     }
 
     public void HideBottomBanner()
     {
         autoShow = false;
+        bottomBanner.Hide();
     }
     #endregion
 

@@ -38,4 +38,17 @@ public class AdTests : IDisposable
         ADManager.Instance.CancelClientPush(ADManager.PushType.B);
         Assert.False(pushes.ContainsKey((int)ADManager.PushType.B));
     }
+
+    [Fact]
+    public void TheBottomBannerShowsWhileAPurchasePopupIsOpen()
+    {
+        var banner = (GoogleMobileAds.Api.BannerView)typeof(ADManager).GetField("bottomBanner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ADManager.Instance);
+        Assert.False(banner.IsShown);
+
+        m_scene.Click("UIGame.OnClickHealthBuffButton");
+        Assert.True(banner.IsShown);
+
+        m_scene.Click("UIPurchaseHealthBuffPopup.CancelButtonClicked");
+        Assert.False(banner.IsShown);
+    }
 }
