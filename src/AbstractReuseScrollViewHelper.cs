@@ -255,13 +255,14 @@ public abstract class AbstractReuseScrollViewHelper
 	{
 		StopScrollView();
 
-		// Walks from the last index down through one pool's worth and uses i both as data index
-		// and list position.
-		for (int i = m_lastIndex; i > m_lastIndex - m_cellObjects.Count; i--)
+		// Walks from the last index down through one pool's worth; the pool's first cell holds the
+		// first index.
+		int firstIndex = m_lastIndex - (m_cellObjects.Count - 1);
+		for (int i = m_lastIndex; i >= firstIndex; i--)
 		{
-            SetCellPos(m_cellObjects[i].transform, -i * m_cellInterval);
-			SendCellIndexChangedEvent(i, m_cellObjects[i]);
-			m_cellObjects[i].name = i.ToString();
+            SetCellPos(m_cellObjects[i - firstIndex].transform, GetDirectionValue() * i * m_cellInterval);
+			SendCellIndexChangedEvent(i, m_cellObjects[i - firstIndex]);
+			m_cellObjects[i - firstIndex].name = i.ToString();
 		}
 		updateLastIndexValue();
 	}
@@ -271,7 +272,7 @@ public abstract class AbstractReuseScrollViewHelper
         StopScrollView();
         for (int i = 0; i < m_cellObjects.Count; i++)
         {
-            SetCellPos(m_cellObjects[i].transform, -i * m_cellInterval);
+            SetCellPos(m_cellObjects[i].transform, GetDirectionValue() * i * m_cellInterval);
             SendCellIndexChangedEvent(i, m_cellObjects[i]);
             m_cellObjects[i].name = i.ToString();
         }
@@ -329,10 +330,10 @@ public abstract class AbstractReuseScrollViewHelper
             m_cellObjects[i].name = lastIndexValue.ToString();
             SendCellIndexChangedEvent(lastIndexValue, m_cellObjects[i]);
         }
-        // Content is sized to end exactly after tIndex, and the position shows its last
-        // view-length.
+        // Content is sized to end exactly after tIndex, and the position, against the direction,
+        // shows its last view-length.
         SetContentSize(((tIndex + 1) * m_cellInterval));
-        SetContentPos(GetContentSize() - m_baseContentSize);
+        SetContentPos(-GetDirectionValue() * (GetContentSize() - m_baseContentSize));
 
         updateLastIndexValue();
     }
