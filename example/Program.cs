@@ -24,13 +24,14 @@ public static class Program
         }
         if (string.IsNullOrEmpty(NetworkConfig.RequestUrl))
         {
-            server = new BackendServer().Start();
+            server = new BackendServer(null, Path.Combine(Application.persistentDataPath, "ServerAccounts.json")).Start();
             NetworkConfig.RequestUrl = server.Url;
         }
 
         var uiRoot = new GameObject("UI Root");
         new GameObject("PopupCanvas").transform.SetParent(uiRoot.transform, false);
         new GameObject("ApplicationMain").AddComponent<ApplicationMain>();
+        new GameObject("AppsFlyer").AddComponent<AppsFlyerComponent>();
         // The scene shows the start button only once ApplicationMain allows play.
         GameObject.Find("ApplicationMain/m_objectStartButton").SetActive(false);
 

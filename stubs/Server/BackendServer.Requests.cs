@@ -1,7 +1,10 @@
-// Stand-in for the game's backend service: decodes each posted RequestPacket and answers it from state kept in memory.
+// Stand-in for the game's backend service: decodes each posted RequestPacket and answers it from state kept in memory, the accounts also in a file.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using SPASProtocol;
 using SPASProtocol.Utility;
 
@@ -15,6 +18,9 @@ namespace GameServer
         readonly Dictionary<string, ServerUser> m_moveKeys = new Dictionary<string, ServerUser>();
         readonly Dictionary<string, Dictionary<string, RankingMatchInfo>> m_rankings = new Dictionary<string, Dictionary<string, RankingMatchInfo>>();
         long m_lastPostID;
+        static readonly JsonSerializerOptions s_accountsFormat = new JsonSerializerOptions() { IncludeFields = true, PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate };
+        readonly string m_accountsFile;
+        string m_savedAccounts;
 
         /// <summary>UnderCheck is maintenance.</summary>
         public ServiceState State { get; set; } = ServiceState.Open;
@@ -60,6 +66,7 @@ namespace GameServer
                 lock (m_lock)
                 {
                     answer = handle(ProtobufUtility.Deserialize(type, packet.Message ?? new byte[0]), packet.Session);
+                    saveAccounts();
                 }
             }
             if (answer is RequestErrorType error)
@@ -191,6 +198,24 @@ namespace GameServer
                     return new LogCustomResultMessage();
             }
             return RequestErrorType.UNKNOWN_REQUEST;
+        }
+
+        void loadAccounts()
+        {
+            if (m_accountsFile == null || !File.Exists(m_accountsFile))
+                return;
+            m_savedAccounts = File.ReadAllText(m_accountsFile);
+            foreach (var user in JsonSerializer.Deserialize<List<ServerUser>>(m_savedAccounts, s_accountsFormat))
+                m_users.Add(user.Auth.UserID, user);
+            m_lastPostID = m_users.Values.SelectMany(x => x.Posts).Select(x => x.PostID).DefaultIfEmpty().Max();
+        }
+
+        /// <summary>Writes the accounts to the file when a request has changed them.</summary>
+        void saveAccounts()
+        {
+            var accounts = m_accountsFile == null ? null : JsonSerializer.Serialize(m_users.Values, s_accountsFormat);
+            if (accounts != m_savedAccounts)
+                File.WriteAllText(m_accountsFile, m_savedAccounts = accounts);
         }
 
         ServerUser findUser(string userID)

@@ -18,10 +18,11 @@ namespace GameServer
         byte[] m_bundle;
         string m_bundleVersion;
 
-        /// <summary>Serves the files of dataFolder as the bundle; by default the program's Resources/LogicData.</summary>
-        public BackendServer(string dataFolder = null)
+        /// <summary>Serves the files of dataFolder as the bundle; by default the program's Resources/LogicData. Keeps the accounts in accountsFile if one is named.</summary>
+        public BackendServer(string dataFolder = null, string accountsFile = null)
         {
             m_dataFolder = dataFolder ?? Path.Combine(AppContext.BaseDirectory, "Resources", "LogicData");
+            m_accountsFile = accountsFile;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -49,6 +50,7 @@ namespace GameServer
 
         public BackendServer Start()
         {
+            loadAccounts();
             m_listener.Start();
             Task.Run(listen);
             return this;

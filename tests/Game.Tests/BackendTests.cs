@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using GameServer;
 using SPASProtocol;
 using SPASUnity;
@@ -36,13 +37,22 @@ public class BackendTests : IDisposable
     }
 
     [Fact]
-    public void FirstStartJoinsAndLaterStartLogsInWithSavedAuth()
+    public void FirstStartJoinsAndLaterStartWithItsOwnServerLogsInWithSavedAuth()
     {
-        string userID = start().UserID;
+        string accounts = Path.Combine(UnityEngine.Application.persistentDataPath, "ServerAccounts.json");
+        Func<string> startWithOwnServer = () =>
+        {
+            using (var server = new BackendServer(null, accounts).Start())
+            {
+                NetworkConfig.RequestUrl = server.Url;
+                return start().UserID;
+            }
+        };
+        string userID = startWithOwnServer();
         restart();
 
         Assert.NotEmpty(userID);
-        Assert.Equal(userID, start().UserID);
+        Assert.Equal(userID, startWithOwnServer());
     }
 
     [Fact]

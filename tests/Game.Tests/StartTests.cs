@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start, driven like the example: the boot scene's two roots, the server stand-in on
+/// The start, driven like the example: the boot scene's roots, the server stand-in on
 /// loopback, and the player's frames.
 /// </summary>
 public class StartTests : IDisposable
@@ -35,6 +35,7 @@ public class StartTests : IDisposable
         var uiRoot = new GameObject("UI Root");
         new GameObject("PopupCanvas").transform.SetParent(uiRoot.transform, false);
         new GameObject("ApplicationMain").AddComponent<ApplicationMain>();
+        new GameObject("AppsFlyer").AddComponent<AppsFlyerComponent>();
         GameObject.Find("ApplicationMain/m_objectStartButton").SetActive(false);
         Frames.For(3f);
     }
@@ -83,6 +84,7 @@ public class StartTests : IDisposable
     public void FirstBootShowsTheTermsThenTheStartButtonAndALaterBootTheLiveOpsPopup()
     {
         boot();
+        Assert.Equal("YOUR_APPSFLYER_DEV_KEY", AppsFlyer.DevKey);
         Assert.True(screenShows(text("popup_title_terms")));
         Assert.False(startButtonShown());
 

@@ -30,15 +30,4 @@ public class UIHelperTests
         Assert.Equal(700, first.transform.localPosition.x);
         Object.DestroyImmediate(scroll.gameObject);
     }
-
-    [Fact]
-    public void AppsFlyerStartsTrackingWhenItsComponentStarts()
-    {
-        var tracker = new GameObject("AppsFlyer", typeof(AppsFlyerComponent));
-
-        PlayerLoop.Step(Frames.Step);
-
-        Assert.Equal("AppsFlyerTrackerCallbacks", AppsFlyer.CallbackObjectName);
-        Object.DestroyImmediate(tracker);
-    }
 }
