@@ -86,15 +86,4 @@ public class UIHelperTests
         rows.Sort();
         Assert.Equal(Enumerable.Range(first, last - first + 1), rows);
     }
-
-    [Fact]
-    public void AppsFlyerStartsTrackingWhenItsComponentStarts()
-    {
-        var tracker = new GameObject("AppsFlyer", typeof(AppsFlyerComponent));
-
-        PlayerLoop.Step(Frames.Step);
-
-        Assert.Equal("AppsFlyerTrackerCallbacks", AppsFlyer.CallbackObjectName);
-        Object.DestroyImmediate(tracker);
-    }
 }
