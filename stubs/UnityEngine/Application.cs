@@ -53,7 +53,7 @@ namespace UnityEngine
                     case "ja":
                         return SystemLanguage.Japanese;
                     case "zh":
-                        return CultureInfo.CurrentUICulture.Name.Contains("Hant") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+                        return CultureInfo.CurrentUICulture.Name.Contains("Hant") || CultureInfo.CurrentUICulture.Parent.Name == "zh-Hant" ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
                     case "en":
                         return SystemLanguage.English;
                     default:

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using GameServer;
 using IgaworksUnityAOS;
@@ -95,6 +96,29 @@ public class StartTests : IDisposable
         Assert.False(screenShows(text("popup_title_terms")));
         Assert.Equal(new[] { "logo_en" }, IgaworksUnityPluginAOS.LiveOps.ShownPopups);
         Assert.True(startButtonShown());
+    }
+
+    [Theory]
+    [InlineData("en-US", "en")]
+    [InlineData("ko-KR", "ko")]
+    [InlineData("ja-JP", "jp")]
+    [InlineData("zh-CN", "cn")]
+    [InlineData("zh-TW", "tw")]
+    public void FirstBootUnderEachRegisteredLanguageShowsTheTermsInThatLanguage(string culture, string code)
+    {
+        var systemCulture = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo(culture);
+        try
+        {
+            boot();
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = systemCulture;
+        }
+        var strings = TMonoSingleton<LogicDataManager>.Instance.StringBagStorage;
+        Assert.Equal(code, strings.GetLanguageCode(strings.CurrentSupportedLanguage));
+        Assert.True(screenShows(text("popup_title_terms")));
     }
 
     [Fact]
