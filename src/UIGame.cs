@@ -34,7 +34,10 @@ public class UIGame : MonoBehaviour
     [SerializeField]
     private Text m_textHealthBuffTimer;
 
-    private Hero m_hero;
+    [SerializeField]
+    private List<Button> m_heroActiveSkillButtons;
+
+    private List<Passive> m_heroActiveSkills;
 
     private void Start()
     {
@@ -58,9 +61,24 @@ public class UIGame : MonoBehaviour
         m_objectNewPost.SetActive(enable);
     }
 
+    /// <summary>
+    /// One button for each active skill that the hero registered as a passive; those of a hero
+    /// disposed before stay registered but no longer fire.
+    /// </summary>
     public void SetHeroActiveSkillUIs(Hero hero)
     {
-        m_hero = hero;
+        var passives = UserManager.Instance.userPlayer.userPassive.GetPassives(PassiveConditionType.kCharacterActiveSkill);
+        m_heroActiveSkills = passives.FindAll(x => x.owner.GetOwnerType() == PassiveOwnerType.kCharacter && x.owner.GetOwnerId() == hero.instanceId && x.owner.EnableOwner());
+        for (int i = 0; i < m_heroActiveSkillButtons.Count; ++i)
+            m_heroActiveSkillButtons[i].gameObject.SetActive(i < m_heroActiveSkills.Count);
+    }
+
+    /// <summary>
+    /// The cast counts toward the skill's condition, which fires it unless it cools down.
+    /// </summary>
+    public void OnClickHeroActiveSkillButton(int index)
+    {
+        m_heroActiveSkills[index].AddConditionCount(1);
     }
 
     /// <summary>

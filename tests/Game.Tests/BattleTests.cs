@@ -177,14 +177,14 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
-    public void ActiveSkillHitsEveryMonsterAndTheHeroAttacksAgainAfterTheClip()
+    public void ActiveSkillButtonCastsTheSkillThatHitsEveryMonsterAndTheHeroAttacksAgainAfterTheClip()
     {
-        var skill = m_user.userPlayer.userPassive.GetPassives(PassiveConditionType.kCharacterActiveSkill).Single(x => x.owner == Hero);
-
-        skill.AddConditionCount(1);
+        Assert.Equal("called UIGame.OnClickHeroActiveSkillButton", PlayerLoop.Call("UIGame.OnClickHeroActiveSkillButton", new[] { "0" }));
         float castAt = Time.time;
 
         Assert.Equal(CreatureState.kSkill, Hero.GetState());
+        // Attack 10 at the skill's 300, over its two hits.
+        Frames.Until(() => shownTexts().Contains("1.5A"));
         Frames.Until(() => Monsters.All(x => x.IsDie()));
         Frames.Until(() => Hero.GetState() != CreatureState.kSkill);
         Assert.InRange(Time.time - castAt, 1.2f - 0.01f, 1.2f + Frames.Step * 3);
