@@ -14,10 +14,10 @@ public class EventSystemTouchSensitivity : MonoBehaviour
     private void SetDragThreshold()
     {
         eventSystem = GetComponent<EventSystem>();
-        if (eventSystem != null)
+        if (eventSystem != null && Screen.dpi > 0)
         {
             // Converts the drag threshold from centimetres to pixels using the screen DPI. When
-            // Screen.dpi reports 0 the threshold becomes 0, and any movement counts as a drag.
+            // Screen.dpi reports 0 the event system keeps its own threshold.
             eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
         }
     }

@@ -11,6 +11,7 @@ public class SceneManager : TMonoSingleton<SceneManager>
     DateTime time;
 
     SceneTransition m_sceneTransition;
+    Coroutine m_changeSceneCoroutine;
 
     public event Action<SceneType> OnSceneLoaded;
 
@@ -28,8 +29,8 @@ public class SceneManager : TMonoSingleton<SceneManager>
 
     }
     /// <summary>
-    /// Skipped while a load is running unless isForce is set, in which case the current transition
-    /// object is destroyed and a second load coroutine starts alongside the first.
+    /// Skipped while a load is running unless isForce is set, in which case the running load
+    /// coroutine is stopped and its transition object destroyed before the new load starts.
     /// </summary>
     public void ChangeScene(SceneType scene, Action sceneDisplayed = null, Action loadedCallback = null, bool isForce = false, SceneTransitionAnimationType animationType = SceneTransitionAnimationType.kBasic)
     {
@@ -37,6 +38,8 @@ public class SceneManager : TMonoSingleton<SceneManager>
         {
             if(isForce == true)
             {
+                if (null != m_changeSceneCoroutine)
+                    StopCoroutine(m_changeSceneCoroutine);
                 if (null != m_sceneTransition)
                     m_sceneTransition.DestroyObject();
             }
@@ -48,7 +51,7 @@ public class SceneManager : TMonoSingleton<SceneManager>
 
         time = TMonoSingleton<ClientTimeManager>.Instance.UtcTime;
 
-        StartCoroutine(ChangeSceneCoroutine(scene, sceneDisplayed, loadedCallback, isForce, animationType));
+        m_changeSceneCoroutine = StartCoroutine(ChangeSceneCoroutine(scene, sceneDisplayed, loadedCallback, isForce, animationType));
     }
     /// <summary>
     /// Order matters: global timers and UI scene data are reset before the level loads, and

@@ -115,7 +115,8 @@ public abstract class SceneTransition : MonoBehaviour
 
     public void SceneLoaded()
     {
-        MasterObject.SendMessage("SceneLoaded");
+        if (null != MasterObject)
+            MasterObject.SendMessage("SceneLoaded");
     }
 
     public virtual void SetCanvasCamera()

@@ -163,5 +163,6 @@ public class SceneTransitionFadeInOut : SceneTransition
         m_sliderProgressBar.value = progress;
         // P0 shows a whole percentage, e.g. 0.75 as "75 %" depending on culture.
         m_textProgress.text = string.Format("{0:P0}", progress);
+        m_textDescription.text = description;
     }
 }

@@ -85,7 +85,7 @@ public class UIItemStoreCell : MonoBehaviour
             m_textTimer.text = string.Empty;
             m_objectTimer.SetActive(false);
         }
-        else if (m_data.type < m_spriteCostType.Count)
+        else if (m_data.type <= m_spriteCostType.Count)
         {
             CommonLogic.EnableSprite(m_imageReward, m_spriteCostType[m_data.type - 1], false);
             m_imageReward.rectTransform.sizeDelta = new Vector2(30.0f, 30.0f);
@@ -165,8 +165,8 @@ public class UIItemStoreCell : MonoBehaviour
     }
 
     /// <summary>
-    /// Updates the countdown every frame until the expiry passes, then hides the timer. Only the
-    /// Hours, Minutes and Seconds parts of the TimeSpan are shown.
+    /// Updates the countdown every frame until the expiry passes, then hides the timer. Whole days
+    /// count in the hours, so 1 day 2 hours shows as 26:00:00.
     /// </summary>
     private IEnumerator timer(DateTime expiredTime)
     {
@@ -176,7 +176,7 @@ public class UIItemStoreCell : MonoBehaviour
 
         while (remainingEnableTime.TotalSeconds > 0.0d)
         {
-            m_textTimer.text = string.Format("{0:00}:{1:00}:{2:00}", remainingEnableTime.Hours, remainingEnableTime.Minutes, remainingEnableTime.Seconds);
+            m_textTimer.text = string.Format("{0:00}:{1:00}:{2:00}", (int)remainingEnableTime.TotalHours, remainingEnableTime.Minutes, remainingEnableTime.Seconds);
 
             // Recomputed after display, so the loop ends on the first frame at or past expiry.
             remainingEnableTime = expiredTime - TMonoSingleton<ClientTimeManager>.Instance.UtcTime;

@@ -113,14 +113,14 @@ public class UIMainStoreView : MonoBehaviour
 				break;
             case TabType.Pet:
                 {
-                    m_item.Initialize();
+                    m_petStore.Initialize();
                     (TMonoSingleton<UIManager>.Instance.GetUI(UIType.kGame) as UIGame).costView.Display(CostType.kGold, CostType.kGoldenKey, CostType.kCrystal);
                 }
                 break;
             case TabType.Buff:
                 {
                     // This tab shows soul stones in place of golden keys in the cost bar.
-                    m_petStore.Initialize();
+                    m_buff.Initialize();
                     (TMonoSingleton<UIManager>.Instance.GetUI(UIType.kGame) as UIGame).costView.Display(CostType.kGold, CostType.kSoulStone, CostType.kCrystal);
                 }
                 break;

@@ -149,9 +149,9 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
         // A sold count at or above the stock blocks the purchase, unless the stock is the
         // unlimited marker. productInfo comes from updateStoreInfo, which adds an entry for every
         // in-game store product. Even so, an entry whose product has ended is removed, and then
-        // Find returns null.
-        if (productData.stock != (int)StockConstant.kUnlimit &&
-            productInfo.soldCount >= productData.stock)
+        // Find returns null, which blocks the purchase too.
+        if (null == productInfo || (productData.stock != (int)StockConstant.kUnlimit &&
+            productInfo.soldCount >= productData.stock))
         {
             UIManager.Instance.PopupController.DisplayAlertPopup(
                 LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_information"),
@@ -253,8 +253,8 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
         StoreProductData productData = LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict[m_productId_2];
         StoreProductInfo productInfo = m_itemStoreInfo.products.Find(x => x.storeProductDataId == m_productId_2);
 
-        if (productData.stock != (int)StockConstant.kUnlimit &&
-            productInfo.soldCount >= productData.stock)
+        if (null == productInfo || (productData.stock != (int)StockConstant.kUnlimit &&
+            productInfo.soldCount >= productData.stock))
         {
             UIManager.Instance.PopupController.DisplayAlertPopup(
                 LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_information"),
@@ -332,8 +332,8 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
         StoreProductData productData = LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict[m_productId_3];
         StoreProductInfo productInfo = m_itemStoreInfo.products.Find(x => x.storeProductDataId == m_productId_3);
 
-        if (productData.stock != (int)StockConstant.kUnlimit &&
-            productInfo.soldCount >= productData.stock)
+        if (null == productInfo || (productData.stock != (int)StockConstant.kUnlimit &&
+            productInfo.soldCount >= productData.stock))
         {
             UIManager.Instance.PopupController.DisplayAlertPopup(
                 LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_information"),

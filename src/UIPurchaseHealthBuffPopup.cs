@@ -112,9 +112,9 @@ public class UIPurchaseHealthBuffPopup : UIPopupBase
         StoreProductData data = LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict[m_productId_1];
         var info = m_normalStoreInfo.products.Find(x => x.storeProductDataId == m_productId_1);
 
-        // A stock of 0 means unlimited. This assumes info exists for the product; a null info
-        // would throw here.
-        if (data.stock != 0 && info.soldCount >= data.stock)
+        // A stock of 0 means unlimited. A product with no saved entry, because it ended or left
+        // store 1, cannot be bought either.
+        if (null == info || (data.stock != 0 && info.soldCount >= data.stock))
         {
             UIManager.Instance.PopupController.DisplayAlertPopup(LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_information")
                     , LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_cannotpurchasemore"), null);

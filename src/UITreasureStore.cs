@@ -117,7 +117,7 @@ public class UITreasureStore : MonoBehaviour
             {
                 m_treasureStoreInfo = generateNewStoreInfo(m_treasureStoreInfo);
                 m_scrollRect.totalCount = m_treasureStoreInfo.products.Count + m_treasureStoreInfo.summonProducts.Count;
-                m_scrollRect.RefillCells();
+                RefreshScrollView(true);
             }
         }
     }

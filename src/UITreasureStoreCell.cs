@@ -98,7 +98,7 @@ public class UITreasureStoreCell : MonoBehaviour
 
             // The free button is only clickable while no countdown is running. Set to false while
             // counting down, true once it ends.
-            m_freeButton.interactable = m_shouldUpdatingFreeTimer;
+            m_freeButton.interactable = !m_shouldUpdatingFreeTimer;
         }
     }
 
@@ -125,8 +125,9 @@ public class UITreasureStoreCell : MonoBehaviour
         if(storeSummonData.free_able == 1)
         {
             // The timer runs only while the cooldown is still ahead of now. If it is already over,
-            // Update never touches the free button.
+            // Update never touches the free button, so it is enabled here.
             m_shouldUpdatingFreeTimer = summonInfo.enableGachaTime > TMonoSingleton<ClientTimeManager>.Instance.UtcTime;
+            m_freeButton.interactable = !m_shouldUpdatingFreeTimer;
             m_button.gameObject.SetActive(false);
             m_freeButton.gameObject.SetActive(true);
         }

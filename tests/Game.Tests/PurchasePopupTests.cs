@@ -37,6 +37,30 @@ public class PurchasePopupTests : IDisposable
     }
 
     [Fact]
+    public void AnEndedOfferIsRefusedWithItsMessage()
+    {
+        foreach (int id in new[] { 103, 104, 202, 203 })
+        {
+            LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict[id].end_time = ClientTimeManager.Instance.UtcTime.AddDays(-1);
+        }
+
+        m_scene.Click("UIGame.OnClickHealthBuffButton");
+        m_scene.Click("UIPurchaseHealthBuffPopup.OnClickButton1");
+        Assert.Contains("You cannot buy any more of this item.", m_scene.Screen());
+        m_scene.Click("UIAlertPopup.OkayButtonClicked");
+        m_scene.Click("UIPurchaseHealthBuffPopup.CancelButtonClicked");
+
+        m_scene.Click("UIGame.OnClickGameSpeedButton");
+        foreach (string button in new[] { "OnClickButton1", "OnClickButton2", "OnClickButton3" })
+        {
+            m_scene.Click("UIPurchaseGameSpeedPopup." + button);
+            Assert.Contains("You cannot buy any more of this item.", m_scene.Screen());
+            m_scene.Click("UIAlertPopup.OkayButtonClicked");
+        }
+        Assert.Empty(m_scene.User.rewardPassiveInfoList.rewardPassiveInfoList);
+    }
+
+    [Fact]
     public void GameSpeedSellsForCrystalsAndForAnAdAfterConfirmingTheOwnedSpeed()
     {
         m_scene.User.AddCost(CostType.kCrystal, 100);

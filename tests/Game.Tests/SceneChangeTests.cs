@@ -50,4 +50,44 @@ public class SceneChangeTests : IDisposable
         Assert.Null(UnityEngine.Object.FindObjectOfType<SceneTransition>());
         Assert.False(TMonoSingleton<SceneManager>.Instance.IsLoading);
     }
+
+    [Fact]
+    public void ASceneWithoutItsMasterStillEndsItsChange()
+    {
+        Action<SceneType> dropMaster = scene =>
+        {
+            while (GameObject.Find("SceneMaster") != null)
+                UnityEngine.Object.DestroyImmediate(GameObject.Find("SceneMaster"));
+        };
+        TMonoSingleton<SceneManager>.Instance.OnSceneLoaded += dropMaster;
+
+        var calls = changeScene(SceneType.kRefreshGame, SceneTransitionAnimationType.kFadeInOut, screen => { });
+        TMonoSingleton<SceneManager>.Instance.OnSceneLoaded -= dropMaster;
+
+        Assert.Equal(new[] { "displayed", "loaded" }, calls);
+        Assert.False(TMonoSingleton<SceneManager>.Instance.IsLoading);
+    }
+
+    [Fact]
+    public void AForcedChangeStopsTheLoadInProgress()
+    {
+        var scenes = TMonoSingleton<SceneManager>.Instance;
+        var calls = new List<string>();
+        var loaded = new List<SceneType>();
+        Action<SceneType> onLoaded = loaded.Add;
+        scenes.OnSceneLoaded += onLoaded;
+        scenes.ChangeScene(SceneType.kChangeData, null, () => calls.Add("first"), false, SceneTransitionAnimationType.kFadeInOutBlack);
+        PlayerLoop.Step(Frames.Step);
+
+        scenes.ChangeScene(SceneType.kRefreshGame, null, () => calls.Add("forced"), true, SceneTransitionAnimationType.kFadeInOut);
+        Frames.Until(() => calls.Count > 0);
+        Frames.For(2f);
+        scenes.OnSceneLoaded -= onLoaded;
+
+        Assert.Equal(new[] { "forced" }, calls);
+        Assert.Equal(new[] { SceneType.kRefreshGame }, loaded);
+        Assert.Equal(SceneType.kRefreshGame, scenes.CurrentScene);
+        Assert.False(scenes.IsLoading);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SceneTransition>());
+    }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using DSClientData;
 using PelbeLor.Library;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -30,14 +32,16 @@ public class StoreTests : IDisposable
         m_scene.Click("UIMainStoreView.Tab", "0");
         Assert.Equal(4, cells<UINormalStoreCell>());
         Assert.Contains("Buy(2/5)", m_scene.Screen("NormalStore Cell 0"));
+        Assert.Equal(4, cells<UIItemStoreCell>());
+        Assert.Equal(0, cells<UITreasureStoreCell>());
 
         m_scene.Click("UIMainStoreView.Tab", "1");
-        Assert.Equal(4, cells<UIItemStoreCell>());
-        m_scene.Click("UIMainStoreView.Tab", "2");
         Assert.Equal(2 + 2, cells<UITreasureStoreCell>());
+        ClientSaveData.SaveBuffStoreInfo(new BuffStoreInfo { products = { new StoreProductInfo { storeProductDataId = 301, soldCount = 3 } } });
+        m_scene.Click("UIMainStoreView.Tab", "2");
+        Assert.Contains("Lv.3/<size=12>10</size>", m_scene.Screen("BuffStore Cell 0"));
         m_scene.Click("UIMainStoreView.Tab", "3");
         Assert.Equal(2, cells<UICrystalStoreCell>());
-        Assert.Equal(2, cells<UIBuffStoreCell>());
     }
 
     [Fact]
@@ -54,6 +58,21 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
+    public void ItemStoreCellsShowAPetRewardAndABoostsWholeTimeLeft()
+    {
+        var ticket = TMonoSingleton<LogicDataManager>.Instance.StoreProductDataStorage.StoreProductDataDict[204];
+        ticket.type = (int)CostType.kPet;
+        ticket.count = 3;
+        m_scene.User.AddCost(CostType.kCrystal, 500);
+
+        m_scene.UI.GetComponentsInChildren<UIItemStoreCell>()[2].OnClickPurchaseButton();
+        m_scene.Click("UISellPopup.OkayButtonClicked");
+
+        Assert.Equal("+3", Assert.Single(m_scene.Screen("ItemStore Cell 3/m_textDescription")));
+        Assert.StartsWith("167:59:", Assert.Single(m_scene.Screen("ItemStore Cell 2/m_textTimer")));
+    }
+
+    [Fact]
     public void StockRunsOutAndComesBackOnTheNextDayOrMonth()
     {
         var now = ClientTimeManager.Instance.UtcTime;
@@ -61,7 +80,9 @@ public class StoreTests : IDisposable
         ClientSaveData.SaveNormalStoreInfo(new NormalStoreInfo { products = { new StoreProductInfo { storeProductDataId = 101, soldCount = 5, lastPurchaseTime = ClientTimeManager.Instance.TodayResetTime.AddMinutes(-1) } } });
         m_scene.User.AddCost(CostType.kCrystal, 1000);
 
-        m_scene.Click("UIMainStoreView.Tab", "1");
+        // The store view is initialized from the save, as when the game scene starts.
+        m_scene.UI.GetMainStoreView().Initialize();
+        PlayerLoop.Step(Frames.Step);
         m_scene.UI.GetComponentsInChildren<UIItemStoreCell>()[0].OnClickPurchaseButton();
         Assert.Contains("You cannot buy any more of this item.", m_scene.Screen());
         m_scene.Click("UIAlertPopup.OkayButtonClicked");
@@ -70,7 +91,8 @@ public class StoreTests : IDisposable
         Assert.Contains("Buy(0/5)", m_scene.Screen("NormalStore Cell 0"));
 
         ClientSaveData.SaveItemStoreInfo(new ItemStoreInfo { products = { new StoreProductInfo { storeProductDataId = 204, soldCount = 3, lastPurchaseTime = ClientTimeManager.Instance.CurrentMonthResetTime.AddDays(-1) } } });
-        m_scene.Click("UIMainStoreView.Tab", "1");
+        m_scene.UI.GetMainStoreView().Initialize();
+        PlayerLoop.Step(Frames.Step);
         Assert.Contains("Buy(0/3)", m_scene.Screen("ItemStore Cell 0"));
     }
 
@@ -87,7 +109,7 @@ public class StoreTests : IDisposable
     public void TreasureStoreSellsARelicForSoulStonesAndSummonsAPetForFree()
     {
         m_scene.User.AddCost(CostType.kSoulStone, 100);
-        m_scene.Click("UIMainStoreView.Tab", "2");
+        m_scene.Click("UIMainStoreView.Tab", "1");
 
         m_scene.UI.GetComponentsInChildren<UITreasureStoreCell>()[0].Select();
         Assert.Equal(new BigInteger(0), m_scene.User.SoulStone);
@@ -95,8 +117,17 @@ public class StoreTests : IDisposable
         PlayerLoop.Step(Frames.Step);
         Assert.Equal(3, cells<UITreasureStoreCell>());
 
-        m_scene.UI.GetComponentsInChildren<UITreasureStoreCell>()[1].Select();
+        var freeSummon = m_scene.UI.GetComponentsInChildren<UITreasureStoreCell>()[1];
+        freeSummon.Select();
         Assert.Single(m_scene.User.userPet.pets);
         Assert.True(ClientSaveData.LoadTreasureStoreInfo().summonProducts[0].enableGachaTime > ClientTimeManager.Instance.UtcTime);
+        PlayerLoop.Step(Frames.Step);
+        var freeButton = freeSummon.transform.Find("m_freeButton").GetComponent<Button>();
+        Assert.False(freeButton.interactable);
+
+        // Drawn again once the cooldown is over, the free button is enabled.
+        typeof(ClientTimeManager).GetField("m_serverTimeDifference", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ClientTimeManager.Instance, TimeSpan.FromHours(5));
+        m_scene.UI.GetMainStoreView().RefreshView();
+        Assert.True(freeButton.interactable);
     }
 }

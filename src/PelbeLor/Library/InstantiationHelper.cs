@@ -26,7 +26,8 @@ namespace PelbeLor.Library
 
 		public static T Instantiate<T>(GameObject prefab, Transform parent, bool applyChildrenLayer = false)
 		{
-			return SetParent(Instantiate(prefab), parent, applyChildrenLayer).GetComponent<T>();
+			GameObject go = SetParent(Instantiate(prefab), parent, applyChildrenLayer);
+			return null == go ? default(T) : go.GetComponent<T>();
 		}
 
 		/// <summary>
