@@ -244,6 +244,8 @@ public class ADManager : TMonoSingleton<ADManager>
         else
         {
             m_rewardAction = callBack;
+            // A close left over from a video closed before its reward must not count for this one.
+            isClose = false;
             if (rewardedVideoAd.IsLoaded() == true)
             {
                 // Already loaded, so show it now and keep the Loaded handler from showing it a

@@ -335,9 +335,9 @@ public class CharacterAttackProcessor : IStateProcessor
         // Damage is split evenly across the hit timings only for display. 1000 over 3 timings
         // shows 333 each, with integer division.
         BigInteger damagePerTiming = motionTimingList.Count > 1 ? damage / motionTimingList.Count : damage;
-        // The hit value passed to the callbacks is capped at the target's current HP and based on
-        // a single timing, not the full damage.
-        BigInteger decreaseAmount = damagePerTiming > target.Stat.CurrentHp ? target.Stat.CurrentHp : damagePerTiming;
+        // The hit value passed to the callbacks is the full damage, capped at the target's current
+        // HP.
+        BigInteger decreaseAmount = damage > target.Stat.CurrentHp ? target.Stat.CurrentHp : damage;
         // Full damage is applied once, at the first timing. The loop below only shows the numbers.
         target.DecreaseHp(damage, motionTimingList[0]);
 

@@ -212,7 +212,7 @@ public static class CommonLogic
 	{
 		int digit = 1;
 
-		for (int i = 10; i < int.MaxValue; i *= 10)
+		for (long i = 10; i < int.MaxValue; i *= 10)
 		{
 			if ((value / i) >= 1)
 			{
@@ -422,9 +422,9 @@ public static class CommonLogic
             yield return null;
 
 
-            // Dividing by timeScale keeps the interval in real time while the game is sped up or
-            // slowed. A timeScale of 0 gives infinity, so the action then runs every frame.
-            currentCheckTime += UnityEngine.Time.deltaTime / UnityEngine.Time.timeScale;
+            // Unscaled time keeps the interval in real time while the game is sped up, slowed or
+            // paused.
+            currentCheckTime += UnityEngine.Time.unscaledDeltaTime;
 
             if (currentCheckTime >= m_pointCheckDelay)
             {

@@ -50,6 +50,7 @@ public class CreatureDieProcessor : PelbeLor.Library.IStateProcessor
         if (!m_isRevived && m_parent.CanRevive() == true && m_dungeon.GetState() == DungeonState.kPlay)
         {
             m_isRevived = true;
+            m_updateTimer.Stop();
 
             PelbeLor.Library.TMonoSingleton<SoundManager>.Instance.PlaySFX(DSAudioClipBox.GetAudioClip(AudioClipType.fx_active_shieldBreak));
 

@@ -86,7 +86,7 @@ public class EffectManager : TMonoSingleton<EffectManager>
     public EffectFunc GetEffect(EffectType type)
     {
         // Types skipped in GenerateEffect, and any call made before it, fall through to null.
-        if (m_pool.ContainsKey(type))
+        if (null != m_pool && m_pool.ContainsKey(type))
             return m_pool[type].PopObject();
 
         return null;

@@ -31,6 +31,7 @@ public class EnemyCreatureRunProcessor : PelbeLor.Library.IStateProcessor
         }
 
         m_parent.GetRenderer().Play(CreatureAnimationType.kRun, true);
+        m_isIdle = false;
 
         // Stats are stored as hundredths, e.g. a MoveSpeed of 250 gives 2.5 units per second.
         m_moveSpeed = float.Parse(m_parent.Stat.GetCurrentStat(CreatureStatType.MoveSpeed).ToString()) * 0.01f;

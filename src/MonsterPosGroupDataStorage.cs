@@ -65,8 +65,8 @@ public class MonsterPosGroupDataStorage : LogicDataStorageBase
 
 	/// <summary>
 	/// Returns the cumulative attack and hp multipliers for reaching a level. Every step from level
-	/// 1 upward applies the factor of the band that contains it. Level 1 or lower returns 1.0 for
-	/// both.
+	/// 1 upward applies the factor of the band that contains it; past the last band, that band's
+	/// factor keeps applying. Level 1 or lower returns 1.0 for both.
 	/// </summary>
 	public void GetAdjustDungeonLevelValue(DungeonType dungeonType, int level, out double atk, out double hp)
 	{
@@ -81,7 +81,7 @@ public class MonsterPosGroupDataStorage : LogicDataStorageBase
 		// b^5 for steps 10→15.
 		for (int lv = 2 ; lv <= level ; ++lv)
 		{
-			int last_level = System.Math.Min(level, monsterPosGroupDataList[index].last_stage_id);
+			int last_level = index + 1 < monsterPosGroupDataList.Count ? System.Math.Min(level, monsterPosGroupDataList[index].last_stage_id) : level;
 			atk = atk * System.Math.Pow(monsterPosGroupDataList[index].monster_atk_add, last_level - (lv-1));
 			hp = hp * System.Math.Pow(monsterPosGroupDataList[index].monster_hp_add, last_level - (lv-1));
 

@@ -42,7 +42,8 @@ public class PList : Dictionary<string, object>
                                      };
 
 
-        Load(XmlReader.Create(file, settings));
+        using (XmlReader reader = XmlReader.Create(file, settings))
+            Load(reader);
     }
 
     public void Load(System.Xml.Linq.XDocument doc)
@@ -90,8 +91,8 @@ public class PList : Dictionary<string, object>
     /// <summary>
     /// The boxed type depends on the tag: integer gives int, real gives float, double gives double.
     /// Callers must unbox with exactly that type, because (double) on a boxed float throws
-    /// InvalidCastException. An empty number becomes zero. Numbers are parsed with the current
-    /// culture.
+    /// InvalidCastException. An empty number becomes zero. Numbers are parsed with the invariant
+    /// culture, as the plist writes them.
     /// </summary>
     object ParseValue(XElement val)
     {
@@ -103,12 +104,12 @@ public class PList : Dictionary<string, object>
                 return val.Value == null ? string.Empty : val.Value;
             case "integer":
             case "int":
-                return val.Value == null || val.Value == string.Empty ? 0 : int.Parse(val.Value);
+                return val.Value == null || val.Value == string.Empty ? 0 : int.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
             case "real":
             case "float":
-                return val.Value == null || val.Value == string.Empty ? 0.0f : float.Parse(val.Value);
+                return val.Value == null || val.Value == string.Empty ? 0.0f : float.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
             case "double":
-                return val.Value == null || val.Value == string.Empty ? (double)0 : double.Parse(val.Value);
+                return val.Value == null || val.Value == string.Empty ? (double)0 : double.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
             case "true":
                 return true;
             case "false":

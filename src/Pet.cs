@@ -273,8 +273,7 @@ public class Pet : IPassiveOwner
     {
         statLevel += addLevel;
         UpdateStat();
-        // The event passes level, not statLevel.
-        StatLevelUpEvent?.Invoke(level);
+        StatLevelUpEvent?.Invoke(statLevel);
     }
 
     /// <summary>

@@ -158,10 +158,9 @@ public class UserManager : TMonoSingleton<UserManager>
                 // 1개 이상 지운 경우 : 지운 값들을 저장해준다
                 if (isExpiredSomething)
                 {
-                    // The time is read again here. An entry that expires between the loop and this
-                    // line is pruned from the list without RemoveRewardPassiveInfo having been
-                    // called for it.
-                    rewardPassiveInfoList.rewardPassiveInfoList.RemoveAll(x => x.useExpiredTime && x.expiredTime <= ClientTimeManager.Instance.UtcTime);
+                    // The loop's time is used again, so only the entries whose passives the loop
+                    // removed are pruned.
+                    rewardPassiveInfoList.rewardPassiveInfoList.RemoveAll(x => x.useExpiredTime && x.expiredTime <= currentTime);
                     ClientSaveData.SaveRewardPassiveInfoList(rewardPassiveInfoList);
                 }
             }
@@ -248,12 +247,12 @@ public class UserManager : TMonoSingleton<UserManager>
                 // gained = offline minutes / adjusted minutes per stage, clamped to
                 // limitOfflineStage. Example: 300 minutes at 10 minutes per stage from stage 40
                 // with cap 90 gives stage 70.
-                stage = Mathf.Min(currentStage + (int)(checkMinute / (globalValueData.offline_stagetime_value - (globalValueData.offline_stagetime_value * userPlayer.adjustOfflineRewardSpeedRateValue * 0.01) - userPlayer.adjustOfflineRewardSpeedValue)), limitOfflineStage);
+                double stageMinute = globalValueData.offline_stagetime_value - (globalValueData.offline_stagetime_value * userPlayer.adjustOfflineRewardSpeedRateValue * 0.01) - userPlayer.adjustOfflineRewardSpeedValue;
+                stage = Mathf.Min(currentStage + (int)(checkMinute / stageMinute), limitOfflineStage);
                 startRewardStage = stage;
-                // Subtracts one minute per stage advanced, so the leftover minutes feed the
-                // per-minute gold below. This treats each stage as one minute regardless of the
-                // adjusted stage time.
-                checkMinuteClone -= (stage - currentStage);
+                // Subtracts the adjusted minutes of each stage advanced, so only the leftover
+                // minutes feed the per-minute gold below.
+                checkMinuteClone -= (stage - currentStage) * stageMinute;
                 for (int i = currentStage; i < stage; i++)
                 {
                     // Starts from the group of currentStage and refetches only when i passes that

@@ -11,7 +11,7 @@ public class WordFilterDataStorage : LogicDataStorageBase
 {
     private const string m_kPlistFileName = "word_filter";
     private string[] m_prohibitableWords;
-    private string[] delimiterChars = { "\r\n" };
+    private string[] delimiterChars = { "\r\n", "\n" };
     public WordFilterDataStorage(string path)
     {
         LoadTextFile(m_kPlistFileName);
@@ -36,7 +36,7 @@ public class WordFilterDataStorage : LogicDataStorageBase
         loader.LoadTextAsset(path);
 
         string str = loader.m_textAsset.text;
-        // Splits only on CRLF. A file with only LF line endings gives one single entry.
+        // Splits on CRLF or LF line endings.
         string[] temp = str.Split(delimiterChars, System.StringSplitOptions.RemoveEmptyEntries);
 
         for (int i = 0; i < temp.Length; i++)

@@ -19,5 +19,8 @@ namespace SPASProtocol
 
         [ProtoMember(5)]
         public int Count { get; set; }
+
+        [ProtoMember(6)]
+        public double ScoreAdd { get; set; }
     }
 }

@@ -868,6 +868,7 @@ namespace SPASUnity
 			message.RankingKey = rankingKey;
 			message.ScoreStart = scoreStart;
 			message.ScoreEnd = scoreEnd;
+			message.ScoreAdd = scoreAdd;
 			message.Retry = retry;
 			message.Count = count;
 

@@ -266,11 +266,11 @@ namespace GameServer
                 .Select((x, i) => new RankingInfo() { UserID = x.UserID, Rank = i + 1, Score = x.Score }).ToList();
         }
 
-        /// <summary>Other users with match data scored in the range; each retry widens the range by its width on both sides.</summary>
+        /// <summary>Other users with match data scored in the range; each retry widens the range on both sides by the score step, or without one by its width.</summary>
         List<RankingMatchInfo> match(RankingMatchRequestMessage m, ServerUser user)
         {
             var others = ranking(m.RankingKey).Values.Where(x => x.UserID != user.Auth.UserID && x.EncodedData != null).ToList();
-            double width = m.ScoreEnd - m.ScoreStart;
+            double width = m.ScoreAdd != 0 ? m.ScoreAdd : m.ScoreEnd - m.ScoreStart;
             var found = new List<RankingMatchInfo>();
             for (int i = 0; i <= m.Retry && found.Count < m.Count; i++)
                 found = others.Where(x => x.Score >= m.ScoreStart - width * i && x.Score <= m.ScoreEnd + width * i).Take(m.Count).ToList();

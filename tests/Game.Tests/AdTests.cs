@@ -28,6 +28,20 @@ public class AdTests : IDisposable
     }
 
     [Fact]
+    public void AVideoClosedBeforeItsRewardDoesNotEndTheNextVideoEarly()
+    {
+        ADManager.Instance.HandleRewardBasedVideoClosed(null, EventArgs.Empty);
+        var events = new System.Collections.Generic.List<string>();
+        EventHandler<GoogleMobileAds.Api.Reward> onRewarded = (sender, reward) => events.Add("rewarded");
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdRewarded += onRewarded;
+
+        ADManager.Instance.ShowRewardVideo((rewarded, byTicket) => events.Add("result " + rewarded));
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdRewarded -= onRewarded;
+
+        Assert.Equal(new[] { "rewarded", "result True" }, events);
+    }
+
+    [Fact]
     public void AClientPushIsScheduledAndCancelledByItsType()
     {
         var pushes = IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.ClientPushes;

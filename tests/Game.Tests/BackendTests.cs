@@ -107,6 +107,22 @@ public class BackendTests : IDisposable
     }
 
     [Fact]
+    public void RankingMatchWidensItsRangeByTheScoreStep()
+    {
+        bool saved = false;
+        start().RankingMatchDataSave("petwar", "party", 100, () => saved = true, null);
+        Frames.Until(() => saved);
+        restart();
+        Frames.FreshDataFolder();
+
+        System.Collections.Generic.List<RankingMatchInfo> found = null;
+        start().RankingMatch("petwar", 0, 10, 100, 1, 5, x => found = x, null);
+
+        Frames.Until(() => found != null);
+        Assert.Equal("party", Assert.Single(found).EncodedData);
+    }
+
+    [Fact]
     public void UnknownCouponReachesOnFail()
     {
         RequestErrorType? error = null;

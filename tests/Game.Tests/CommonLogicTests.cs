@@ -14,6 +14,20 @@ public class CommonLogicTests
     }
 
     [Fact]
+    public void ThePointCheckRunsOnRealTimeThroughAPause()
+    {
+        int runs = 0;
+        CommonLogic.StartPointCheckTask(() => runs++);
+        UnityEngine.Time.timeScale = 0f;
+        Frames.For(0.5f);
+        UnityEngine.Time.timeScale = 1f;
+        CommonLogic.StopPointcheckTask();
+
+        // At once, after 0.3 s, then every 0.1 s.
+        Assert.Equal(4, runs);
+    }
+
+    [Fact]
     public void PercentRankingRewardsCountOnlyTheRanksPastTheFixedOnes()
     {
         var fixedTop10 = new ContentsRankData { rank_type = (int)RankType.kFixed, rank_max = 10 };

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using DSCommon;
 using GameServer;
 using PelbeLor.Library;
 using Xunit;
@@ -35,6 +36,22 @@ public class LogicDataTests
     }
 
     [Fact]
+    public void MonstersPastTheLastLevelBandKeepGrowingByItsFactor()
+    {
+        var bands = TMonoSingleton<LogicDataManager>.Instance.MonsterPosGroupDataStorage;
+        var normalBands = bands.DungeonTypeMonsterPosGroupDataDict[DungeonType.kNormal];
+        var last = normalBands[normalBands.Count - 1];
+        last.last_stage_id = 12;
+        double atk, hp, nextAtk, nextHp;
+
+        bands.GetAdjustDungeonLevelValue(DungeonType.kNormal, last.last_stage_id, out atk, out hp);
+        bands.GetAdjustDungeonLevelValue(DungeonType.kNormal, last.last_stage_id + 1, out nextAtk, out nextHp);
+
+        Assert.Equal(atk * last.monster_atk_add, nextAtk, 6);
+        Assert.Equal(hp * last.monster_hp_add, nextHp, 6);
+    }
+
+    [Fact]
     public void CheckReadLogicDataLoadsTheBundleDownloadedFromTheServer()
     {
         string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -45,6 +62,7 @@ public class LogicDataTests
         }
         string english = Path.Combine(folder, "string_en.plist");
         File.WriteAllText(english, new System.Text.RegularExpressions.Regex("<dict>").Replace(File.ReadAllText(english), "<dict><key>bundle_check</key><string>from the bundle</string>", 1));
+        File.WriteAllText(Path.Combine(folder, "word_filter.txt"), "badword\nidiot\n");
 
         using (var server = new BackendServer(folder).Start())
         {
@@ -65,6 +83,7 @@ public class LogicDataTests
         var strings = TMonoSingleton<LogicDataManager>.Instance.StringBagStorage;
         strings.ChangeLanguage(SupportLanguage.kEnglish, true);
         Assert.Equal("from the bundle", strings.GetString("bundle_check"));
+        Assert.Equal(new[] { "badword", "idiot" }, TMonoSingleton<LogicDataManager>.Instance.WordFilterDataStorage.ProhibitableWords);
         UnityEngine.Object.DestroyImmediate(TMonoSingleton<AssetBundleDownLoader>.Instance.gameObject);
     }
 

@@ -65,17 +65,18 @@ public class UserModelTests : IDisposable
     public void OfflineRewardAdvancesStagesAndPaysTheMinutesLeft()
     {
         ClientSaveData.SaveLastNormalDungeonLevel(20);
-        ClientSaveData.SaveLastRunTime(new LastRunTime { time = ClientTimeManager.Instance.UtcTime.AddMinutes(-30) });
+        ClientSaveData.SaveLastRunTime(new LastRunTime { time = ClientTimeManager.Instance.UtcTime.AddMinutes(-35) });
 
         int stage, limitStage;
         double gold;
         Assert.True(m_user.CheckOfflineReward(1, out stage, out gold, out limitStage));
 
-        // 30 minutes at 10 a stage: stages 1 to 4 under the cap of 20 - 10%. Kill gold 10 grows
-        // by 10% a stage and is paid at 50%: (10 + 11 + 12.1) / 2, then 27 minutes of 13.31 / 2.
+        // 35 minutes at 10 a stage: stages 1 to 4 under the cap of 20 - 10%. Kill gold 10 grows
+        // by 10% a stage and is paid at 50%: (10 + 11 + 12.1) / 2, then the 5 minutes left of
+        // 13.31 / 2.
         Assert.Equal(18, limitStage);
         Assert.Equal(4, stage);
-        Assert.InRange(gold, 16.55 + 179.685, 16.55 + 179.685 + 0.05);
+        Assert.InRange(gold, 16.55 + 33.275, 16.55 + 33.275 + 0.05);
     }
 
     [Fact]
@@ -109,6 +110,10 @@ public class UserModelTests : IDisposable
         Assert.Equal(new[] { first, second }, m_user.userPet.pets);
         m_user.userPet.SortPetList(PetSortType.Attack);
         Assert.Equal(new[] { second, first }, m_user.userPet.pets);
+        int shownStatLevel = 0;
+        first.StatLevelUpEvent += x => shownStatLevel = x;
+        first.StatLevelUp();
+        Assert.Equal(1, shownStatLevel);
 
         m_user.userPet.RemovePet(first);
 
