@@ -153,8 +153,8 @@ public abstract class AbstractReuseScrollViewHelper
                     newObject.SetActive(true);
                 }
 
-                // New cells are laid out from index 0 in the direction sign, one interval apart.
-                SetCellPos(newObject.transform, GetDirectionValue() * (m_cellInterval * i));
+                // New cells follow the pool's last cell in the direction sign, one interval apart.
+                SetCellPos(newObject.transform, GetDirectionValue() * (m_cellInterval * m_cellObjects.Count));
                 m_cellObjects.Add(newObject);
                 // The cell name holds its data index; updateLastIndexValue parses it back, so
                 // names must always stay numeric.

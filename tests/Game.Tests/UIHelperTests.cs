@@ -53,13 +53,25 @@ public class UIHelperTests
         Object.DestroyImmediate(scroll.gameObject);
     }
 
-    static ScrollRect NewScrollView(Dictionary<int, GameObject> shown, out HorizontalReuseScrollView view)
+    [Fact]
+    public void ReuseScrollViewGrownByNewDataPutsItsNewCellsAfterTheOldOnes()
+    {
+        var shown = new Dictionary<int, GameObject>();
+        var scroll = NewScrollView(shown, out var view, 2);
+
+        view.ChangeData(5);
+
+        AssertRows(scroll, shown, 0, 4);
+        Object.DestroyImmediate(scroll.gameObject);
+    }
+
+    static ScrollRect NewScrollView(Dictionary<int, GameObject> shown, out HorizontalReuseScrollView view, int dataCount = 20)
     {
         var scroll = new GameObject("Scroll", typeof(ScrollRect)).GetComponent<ScrollRect>();
         ((RectTransform)scroll.transform).sizeDelta = new Vector2(300, 100);
         scroll.content = (RectTransform)new GameObject("Content").transform;
         scroll.content.SetParent(scroll.transform, false);
-        view = new HorizontalReuseScrollView(20, scroll, new GameObject("Cell"), 100, (index, cell) => shown[index] = cell);
+        view = new HorizontalReuseScrollView(dataCount, scroll, new GameObject("Cell"), 100, (index, cell) => shown[index] = cell);
         return scroll;
     }
 
