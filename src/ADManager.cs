@@ -79,8 +79,13 @@ public class ADManager : TMonoSingleton<ADManager>
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        // A failed load ends the wait for a requested video. Hide the indicator so the screen is
-        // not left blocked.
+        // A failed load ends the wait for a requested video: its callback gets no reward. Hide the
+        // indicator so the screen is not left blocked.
+        if (isRequest == true)
+        {
+            isRequest = false;
+            PlayResultAction();
+        }
         if (UIIndicator.IsEnable() == true)
         {
             UIIndicator.Display(false);

@@ -993,10 +993,16 @@ namespace SPASUnity
 						// m_retryCount is one counter shared by all requests, not one per request.
 						// With ms_kRetryCount = 1, a connection failure is replayed once. A second
 						// consecutive connection failure, from this or any other request, resets
-						// the counter and reports to OnFail.
+						// the counter and reports to OnFail. An answer from the server since the
+						// last replay ends the run of failures.
+						if(m_retrySyncTime != NetworkManager.Instance.NetworkSyncLocalTime)
+						{
+							m_retryCount = 0;
+						}
 						if(ms_kRetryCount > m_retryCount)
 						{
 							m_retryCount++;
+							m_retrySyncTime = NetworkManager.Instance.NetworkSyncLocalTime;
 							retryFunc();
 						}
 						else
@@ -1026,6 +1032,7 @@ namespace SPASUnity
         }
 		
 		int m_retryCount = 0;
+		System.DateTime m_retrySyncTime;
 
 		/// <summary>
 		/// Keep-alive. It sends Alive only when logged in, when no request is in flight, and when

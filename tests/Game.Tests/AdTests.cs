@@ -42,6 +42,21 @@ public class AdTests : IDisposable
     }
 
     [Fact]
+    public void AVideoThatFailsToLoadEndsItsRequestUnrewarded()
+    {
+        var video = GoogleMobileAds.Api.RewardBasedVideoAd.Instance;
+        var results = new System.Collections.Generic.List<string>();
+        video.OnAdLoaded -= ADManager.Instance.HandleRewardBasedVideoLoaded;
+        typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetField("m_loaded", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(video, false);
+        ADManager.Instance.ShowRewardVideo((rewarded, byTicket) => results.Add(rewarded + "/" + byTicket));
+        video.OnAdLoaded += ADManager.Instance.HandleRewardBasedVideoLoaded;
+
+        ADManager.Instance.HandleRewardBasedVideoFailedToLoad(video, new GoogleMobileAds.Api.AdFailedToLoadEventArgs { Message = "No fill" });
+
+        Assert.Equal(new[] { "False/False" }, results);
+    }
+
+    [Fact]
     public void AClientPushIsScheduledAndCancelledByItsType()
     {
         var pushes = IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.ClientPushes;

@@ -123,6 +123,24 @@ public class BackendTests : IDisposable
     }
 
     [Fact]
+    public void AConnectionFailureAfterASuccessfulReplayIsReplayedToo()
+    {
+        var manager = start();
+        int saved = 0;
+        RequestErrorType? error = null;
+        for (int i = 1; i <= 2; i++)
+        {
+            Frames.Until(() => !NetworkManager.Instance.InProcessing());
+            NetworkConfig.RequestUrl = m_server.Url.Replace("http:", "https:");
+            manager.UserDataSave("save " + i, () => saved++, x => error = x);
+            NetworkConfig.RequestUrl = m_server.Url;
+
+            Frames.Until(() => saved == i || error != null);
+            Assert.Null(error);
+        }
+    }
+
+    [Fact]
     public void UnknownCouponReachesOnFail()
     {
         RequestErrorType? error = null;
