@@ -493,17 +493,17 @@ public static class CommonLogic
         {
             if (data.option_type == (int)OptionChangeType.kRegenRateAdd)
             {
-                double add = (double)data.option_add * 0.01;
+                double add = data.option_add * 0.01;
                 result = data.option * System.Math.Pow(add, level - 1);
             }
             else
             {
-                result = (double)(data.option) + (double)(data.option_add) * (level - 1);
+                result = data.option + data.option_add * (level - 1);
             }
         }
         else
         {
-            result = (double)data.option;
+            result = data.option;
         }
 
 		return System.Math.Truncate(result * 100) / 100;
@@ -515,11 +515,11 @@ public static class CommonLogic
 
         if (level > 0)
         {
-            result = (double)data.time + (double)data.time_add * (level - 1);
+            result = data.time + data.time_add * (level - 1);
         }
         else
         {
-            result = (double)data.time;
+            result = data.time;
         }
 
 		return System.Math.Truncate(result * 100) / 100;
@@ -531,11 +531,11 @@ public static class CommonLogic
 
         if (level > 0)
         {
-            result = (double)data.condition + (double)data.condition_add * (level - 1);
+            result = data.condition + data.condition_add * (level - 1);
         }
         else
         {
-            result = (double)data.condition;
+            result = data.condition;
         }
 
 		return System.Math.Truncate(result * 100) / 100;

@@ -73,7 +73,7 @@ public class PList : Dictionary<string, object>
             XElement key =  elements.ElementAt(i);
             XElement val = elements.ElementAt(i+1);
 
-            dict[(string)key.Value] = ParseValue(val);
+            dict[key.Value] = ParseValue(val);
         }
     }
 
@@ -109,7 +109,7 @@ public class PList : Dictionary<string, object>
             case "float":
                 return val.Value == null || val.Value == string.Empty ? 0.0f : float.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
             case "double":
-                return val.Value == null || val.Value == string.Empty ? (double)0 : double.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
+                return val.Value == null || val.Value == string.Empty ? 0.0 : double.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
             case "true":
                 return true;
             case "false":
