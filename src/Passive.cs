@@ -239,10 +239,9 @@ public class Passive
 
         // Option type 21 scales multiplicatively, with option_add read as a percent factor. For
         // example, option 5, option_add 90 and level 3 give 5 * 0.9^2 = 4.05.
-        if (data.option_type == 21)
+        if (data.option_type == (int)OptionChangeType.kRegenRateAdd)
         {
-            var tmp = (data.option_add * 0.01);
-            this.option = this.data.option * Math.Pow(tmp, (level - 1));
+            this.option = this.data.option * Math.Pow(data.option_add * 0.01, (level - 1));
         }
         else
         {
@@ -523,7 +522,7 @@ public class Passive
                     var character = TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures()[0] as Character;
                     // If creature 0 is not a Character, the cast gives null and this dereference
                     // throws.
-                    if (character.Hero.data.symbol == 1)
+                    if (character.Hero.data.symbol == SymbolType.kHammer)
                     {
                         this.m_targets.Add(character);
                     }
@@ -539,7 +538,7 @@ public class Passive
                 if (TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures().Count > 0)
                 {
                     var character = TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures()[0] as Character;
-                    if (character.Hero.data.symbol == 2)
+                    if (character.Hero.data.symbol == SymbolType.kSword)
                     {
                         this.m_targets.Add(character);
                     }
@@ -555,7 +554,7 @@ public class Passive
                 if (TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures().Count > 0)
                 {
                     var character = TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures()[0] as Character;
-                    if (character.Hero.data.symbol == 3)
+                    if (character.Hero.data.symbol == SymbolType.kBow)
                     {
                         this.m_targets.Add(character);
                     }
@@ -571,7 +570,7 @@ public class Passive
                 if (TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures().Count > 0)
                 {
                     var character = TMonoSingleton<UserManager>.Instance.userPlayer.GetCreatureGroup().GetCreatures()[0] as Character;
-                    if (character.Hero.data.symbol == 4)
+                    if (character.Hero.data.symbol == SymbolType.kWand)
                     {
                         this.m_targets.Add(character);
                     }
@@ -603,7 +602,7 @@ public class Passive
                     // Every creature from index 1 on is assumed to be a PetCreature. A non-pet
                     // there gives null and pet.Pet throws.
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 1)
+                    if (pet.Pet.data.symbol == SymbolType.kHammer)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -618,7 +617,7 @@ public class Passive
                 for (int index = 1; index < creatures.Count; index++)
                 {
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 2)
+                    if (pet.Pet.data.symbol == SymbolType.kSword)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -633,7 +632,7 @@ public class Passive
                 for (int index = 1; index < creatures.Count; index++)
                 {
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 3)
+                    if (pet.Pet.data.symbol == SymbolType.kBow)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -648,7 +647,7 @@ public class Passive
                 for (int index = 1; index < creatures.Count; index++)
                 {
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 4)
+                    if (pet.Pet.data.symbol == SymbolType.kWand)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -894,7 +893,7 @@ public class Passive
                     // The same symbol pairing as normal mode. Any creature in the group that is
                     // not a PetCreature makes pet.Pet throw.
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 1)
+                    if (pet.Pet.data.symbol == SymbolType.kHammer)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -909,7 +908,7 @@ public class Passive
                 for (int index = 0; index < creatures.Count; index++)
                 {
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 2)
+                    if (pet.Pet.data.symbol == SymbolType.kSword)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -924,7 +923,7 @@ public class Passive
                 for (int index = 0; index < creatures.Count; index++)
                 {
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 3)
+                    if (pet.Pet.data.symbol == SymbolType.kBow)
                     {
                         this.m_targets.Add(creatures[index]);
                     }
@@ -939,7 +938,7 @@ public class Passive
                 for (int index = 0; index < creatures.Count; index++)
                 {
                     var pet = creatures[index] as PetCreature;
-                    if (pet.Pet.data.symbol == 4)
+                    if (pet.Pet.data.symbol == SymbolType.kWand)
                     {
                         this.m_targets.Add(creatures[index]);
                     }

@@ -34,10 +34,10 @@ public class PetPlayer : Player
     /// </summary>
     public override void AddAttackCount(Creature creature)
     {
-        var passiveDatas = UserManager.Instance.userPlayer.userPassive.GetPassives(PassiveConditionType.kGetDamageRate);
-        for(int passiveIndex = 0; passiveIndex < passiveDatas.Count; ++passiveIndex)
+        var passives = UserManager.Instance.userPlayer.userPassive.GetPassives(PassiveConditionType.kGetDamageRate);
+        for(int passiveIndex = 0; passiveIndex < passives.Count; ++passiveIndex)
         {
-            passiveDatas[passiveIndex].AddConditionCount(1);
+            passives[passiveIndex].AddConditionCount(1);
         }
     }
 

@@ -141,8 +141,7 @@ public class PlayerFactory
 
     public static Player CreatePlayer(PlayerInfo info)
     {
-        var returnValue = m_createFunc[info.type].Invoke(info);
-        return returnValue;
+        return m_createFunc[info.type].Invoke(info);
     }
 
     /// <summary>

@@ -29,10 +29,10 @@ public class RandomTableDataStorage : LogicDataStorageBase
 
 		foreach (KeyValuePair<string, object> target in plist)
 		{
-			int randomTableDataDict = int.Parse(target.Key);
+			int randomTableId = int.Parse(target.Key);
 			// If a value is not an array, the "as" cast yields null, which is then handed on to
 			// LoadFromPlist.
-			m_randomTableDataDict.Add(randomTableDataDict, RandomTableData.LoadFromPlist(target.Value as List<object>));
+			m_randomTableDataDict.Add(randomTableId, RandomTableData.LoadFromPlist(target.Value as List<object>));
 		}
 
 	}

@@ -32,11 +32,11 @@ public class ReincarnationDataStorage : LogicDataStorageBase
 
 		foreach (KeyValuePair<string, object> target in plist)
 		{
-			int rd = int.Parse (target.Key);
-			m_reincarnationDataDict.Add(rd, ReincarnationData.LoadFromPlist(target.Value as PList));
+			int id = int.Parse (target.Key);
+			m_reincarnationDataDict.Add(id, ReincarnationData.LoadFromPlist(target.Value as PList));
 
-			if (maximumReincarnationDataId < rd)
-				maximumReincarnationDataId = rd;
+			if (maximumReincarnationDataId < id)
+				maximumReincarnationDataId = id;
 		}
 
 	}

@@ -22,7 +22,7 @@ public class SceneManager : TMonoSingleton<SceneManager>
     {
         m_currentScene = SceneType.kLogoScene;
 
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
     public override void Destroy()
     {
@@ -148,7 +148,7 @@ public class SceneManager : TMonoSingleton<SceneManager>
 
 		GameObject resObj = Resources.Load<GameObject>(resourceName);
 
-		GameObject instantiatedGO = UnityEngine.GameObject.Instantiate(resObj) as GameObject;
+		GameObject instantiatedGO = UnityEngine.GameObject.Instantiate(resObj);
 
 		return instantiatedGO.GetComponent<SceneTransition>();
 	}

@@ -68,7 +68,6 @@ public abstract class SceneTransition : MonoBehaviour
     /// </summary>
     protected void Initialize(bool done, float progress = 1.0f)
     {
-        DateTime t = System.DateTime.UtcNow;
         if (done)
         {
             if (m_initializeMethodNames.Count - m_totalCallCount > 0)

@@ -678,9 +678,9 @@ namespace SPASUnity
 
 					// Stored as a string because PlayerPrefs holds strings. Init reads it back
 					// with the reverse conversion.
-					var bytes = System.Text.Encoding.UTF8.GetString(((ProtoExtention<ServiceStatusInfo>)result.ServiceStatus).Encode());
+					var encodedStatus = System.Text.Encoding.UTF8.GetString(((ProtoExtention<ServiceStatusInfo>)result.ServiceStatus).Encode());
 
-					PlayerPrefs.SetString(ms_kServiceStatusKeyString, bytes);
+					PlayerPrefs.SetString(ms_kServiceStatusKeyString, encodedStatus);
 				},
 				(RequestErrorType error) => 
                 {

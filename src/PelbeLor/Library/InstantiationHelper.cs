@@ -13,7 +13,7 @@ namespace PelbeLor.Library
 
 			// The clone keeps the prefab's name rather than taking the "(Clone)" suffix, so
 			// lookups by name keep working.
-			GameObject go = GameObject.Instantiate(prefab) as GameObject;
+			GameObject go = GameObject.Instantiate(prefab);
 			go.name = prefab.name;
 
 			return go;
