@@ -62,10 +62,10 @@ public static class CommonLogic
         }
     }
     /// <summary>
-    /// Counts characters (string.Length), not encoded bytes, despite the parameter names. With
-    /// allowEmptyString true a null text throws on the Length read.
+    /// Counts characters (string.Length). With allowEmptyString true a null text throws on the
+    /// Length read.
     /// </summary>
-    public static bool CheckAllowString(string text, int minimumByteCount, int maximumByteCount, bool allowEmptyString = false)
+    public static bool CheckAllowString(string text, int minimumLength, int maximumLength, bool allowEmptyString = false)
     {
         if (!allowEmptyString)
         {
@@ -75,14 +75,14 @@ public static class CommonLogic
             }
         }
 
-        int nameByteCount = text.Length;
+        int textLength = text.Length;
 
-        if (nameByteCount < minimumByteCount)
+        if (textLength < minimumLength)
         {
             return false;
         }
 
-        if (nameByteCount > maximumByteCount)
+        if (textLength > maximumLength)
         {
             return false;
         }
@@ -591,8 +591,8 @@ public static class CommonLogic
                 }
                 else
                 {
-                    double currentRank = ((double)(myRank - baseRank) / (double)totalUser) * 100;
-                    if (currentRank <= contentsRankingDataList[i].rank_max)
+                    double rankPercent = ((double)(myRank - baseRank) / (double)totalUser) * 100;
+                    if (rankPercent <= contentsRankingDataList[i].rank_max)
                     {
                         resultData = contentsRankingDataList[i];
 
@@ -778,7 +778,7 @@ public static class CommonLogic
         // Relies on SymbolType values from kHammer to kWand being contiguous.
         for (int target = (int)SymbolType.kHammer; target <= (int)SymbolType.kWand; ++target)
         {
-			stat.SetInitializeStat(GetSymbolStat(target), new PelbeLor.Library.BigInteger((long)(symbolDamageData[symbol][target] + adjustValue)));
+			stat.SetInitializeStat(GetSymbolStat(target), new PelbeLor.Library.BigInteger(symbolDamageData[symbol][target] + adjustValue));
         }
     }
 

@@ -62,9 +62,9 @@ public class CreatureDieProcessor : PelbeLor.Library.IStateProcessor
 
             m_parent.AttachSymbolMarkUI();
             // Heals to MaxHp and shows the restored amount as green text above the creature.
-            var createCreature = m_parent.Recover(m_parent.Stat.MaxHp);
+            var restoredHp = m_parent.Recover(m_parent.Stat.MaxHp);
             (PelbeLor.Library.TMonoSingleton<UIManager>.Instance.GetUI(UIType.kGame) as UIGame
-            ).DrawDamageText(m_parent.GetRenderer().GetObject(), string.Format("<color=#27FF44FF>{0}</color>", CommonLogic.ConvertScalingNumber(createCreature)), false);
+            ).DrawDamageText(m_parent.GetRenderer().GetObject(), string.Format("<color=#27FF44FF>{0}</color>", CommonLogic.ConvertScalingNumber(restoredHp)), false);
 
             m_parent.ChangeState(CreatureState.kAttack);
         }

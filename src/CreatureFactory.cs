@@ -24,8 +24,7 @@ public class CreatureFactory
     /// </summary>
     public static Creature CreateCreature(CreatureInfo info)
     {
-        var ret = m_createFunc[info.type](info);
-        return ret;
+        return m_createFunc[info.type](info);
     }
 
 	/// <summary>

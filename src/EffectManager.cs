@@ -35,14 +35,14 @@ public class EffectManager : TMonoSingleton<EffectManager>
             {
                 // attack_up gets a starting size of 8 instead of 5, but otherwise the same
                 // UI/world parent rule.
-                var isUIAttackUp = (int)elem > 10000 ? true : false;
+                var isUIAttackUp = elem > EffectType.UI_EFFECT;
                 m_pool.Add(elem, new ObjectPool<EffectFunc>(8, Reusable, getCreateFunc(elem, isUIAttackUp ? parent : null), ResetEffect, DestroyEffect));
                 continue;
             }
 
             // Enum values above 10000 are treated as on-screen effects and parented under
             // UIEffectParent; all others get no parent.
-            bool isUIEffect = (int)elem > 10000;
+            bool isUIEffect = elem > EffectType.UI_EFFECT;
 
             m_pool.Add(elem, new ObjectPool<EffectFunc>(5, Reusable, getCreateFunc(elem, isUIEffect ? parent : null), ResetEffect, DestroyEffect));
         }

@@ -92,11 +92,11 @@ public class NormalMonsterAttackProcessor : PelbeLor.Library.IStateProcessor
     /// </summary>
     private float getAttackDelayStat()
     {
-        var barrierAttackSpeedStat = m_parent.Stat.GetCurrentStat(CreatureStatType.AttackSpeed);
-        if(m_beforeAttackSpeedStat != barrierAttackSpeedStat)
+        var attackSpeedStat = m_parent.Stat.GetCurrentStat(CreatureStatType.AttackSpeed);
+        if(m_beforeAttackSpeedStat != attackSpeedStat)
         {
-            m_beforeAttackSpeedStat = barrierAttackSpeedStat;
-            m_beforeAttackSpeed = float.Parse(barrierAttackSpeedStat.ToString()) * 0.01f;
+            m_beforeAttackSpeedStat = attackSpeedStat;
+            m_beforeAttackSpeed = float.Parse(attackSpeedStat.ToString()) * 0.01f;
             return m_attackDelay / (m_beforeAttackSpeed * m_currentDungeon.enemyAttackSpeedBuff);
         }
         else
@@ -123,7 +123,7 @@ public class NormalMonsterAttackProcessor : PelbeLor.Library.IStateProcessor
             if (m_currentAttackDelay >= this.getAttackDelayStat())
             {
                 bool attacked = false;
-                float nearestTarget = float.MaxValue;
+                float nearestDistance = float.MaxValue;
 
                 // Dead entries stay in the list with isDie set, so they are skipped here rather
                 // than removed.
@@ -131,7 +131,7 @@ public class NormalMonsterAttackProcessor : PelbeLor.Library.IStateProcessor
                 {
                     if (m_targetList[i].isDie == false)
                     {
-                        nearestTarget = UnityEngine.Mathf.Min(nearestTarget, m_targetList[i].distance);
+                        nearestDistance = UnityEngine.Mathf.Min(nearestDistance, m_targetList[i].distance);
                     }
                 }
 
@@ -139,7 +139,7 @@ public class NormalMonsterAttackProcessor : PelbeLor.Library.IStateProcessor
                 {
                     // Nothing is hit unless the closest living target is within range; piercing
                     // reach only counts after that.
-                    if (m_targetList[i].isDie == false && nearestTarget <= m_attackRange)
+                    if (m_targetList[i].isDie == false && nearestDistance <= m_attackRange)
                     {
                         if (m_piercing == true)
                         {

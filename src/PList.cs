@@ -119,8 +119,7 @@ public class PList : Dictionary<string, object>
                 Parse(dict, val.Elements());
                 return dict;
             case "array":
-                var obj = ParseArray(val.Elements());
-                return obj;
+                return ParseArray(val.Elements());
         }
         // Any other tag, such as date or data, stops the whole load.
         throw new ArgumentException("Unsupported");
