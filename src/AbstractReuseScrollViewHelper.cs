@@ -321,18 +321,18 @@ public abstract class AbstractReuseScrollViewHelper
         StopScrollView();
 
         //m_lastIndex가 m_MaxDataCount를 초과할 경우가 있어 필요
-        int tIndex = Mathf.Clamp(index + (m_cellObjects.Count - 1), 0, m_LastDataIndex);
+        int lastIndex = Mathf.Clamp(index + (m_cellObjects.Count - 1), 0, m_LastDataIndex);
 
         for (int i = 0; i < m_cellObjects.Count; i++)
         {
-            var lastIndexValue = tIndex + (i - (m_cellObjects.Count - 1));
-            SetCellPos(m_cellObjects[i].transform, GetDirectionValue() * (lastIndexValue * m_cellInterval));
-            m_cellObjects[i].name = lastIndexValue.ToString();
-            SendCellIndexChangedEvent(lastIndexValue, m_cellObjects[i]);
+            var cellIndex = lastIndex + (i - (m_cellObjects.Count - 1));
+            SetCellPos(m_cellObjects[i].transform, GetDirectionValue() * (cellIndex * m_cellInterval));
+            m_cellObjects[i].name = cellIndex.ToString();
+            SendCellIndexChangedEvent(cellIndex, m_cellObjects[i]);
         }
-        // Content is sized to end exactly after tIndex, and the position, against the direction,
+        // Content is sized to end exactly after lastIndex, and the position, against the direction,
         // shows its last view-length.
-        SetContentSize(((tIndex + 1) * m_cellInterval));
+        SetContentSize(((lastIndex + 1) * m_cellInterval));
         SetContentPos(-GetDirectionValue() * (GetContentSize() - m_baseContentSize));
 
         updateLastIndexValue();

@@ -214,8 +214,9 @@ public class ApplicationMain : MonoBehaviour
     void checkSaveDataVersion()
     {
         var currentClientSaveDataVersion = ClientSaveData.DataVersion;
-        // Save data with a different version is converted to version 5 before anything reads it.
-        var targetSaveDataVersion = (5);
+        // Save data with a different version is converted to the current version before anything
+        // reads it.
+        var targetSaveDataVersion = ClientSaveDataVersionManager.CurrentVersion;
         if (currentClientSaveDataVersion != targetSaveDataVersion)
         {
             try
@@ -350,9 +351,9 @@ public class ApplicationMain : MonoBehaviour
         DraberoNative.Instance.OnCheckRootEvent += onCheckRootEvent;
     }
 
-    void onCheckRootEvent(bool obj)
+    void onCheckRootEvent(bool isRooted)
     {
-        m_isRooted = obj;
+        m_isRooted = isRooted;
         m_rootChecked = true;
     }
 

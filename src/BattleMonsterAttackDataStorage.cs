@@ -12,7 +12,7 @@ public class BattleMonsterAttackDataStorage : LogicDataStorageBase
         Load<BattleMonsterAttackDataStorage>(path + m_kPlistFileName, true);
     }
 
-    public List<BattleMonsterAttackData> BattleMonsterAttackDataDict
+    public List<BattleMonsterAttackData> BattleMonsterAttackDataList
     {
         get
         {

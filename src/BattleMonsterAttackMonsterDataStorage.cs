@@ -5,7 +5,7 @@ public class BattleMonsterAttackMonsterDataStorage : LogicDataStorageBase
 {
 	const string m_kPlistFileName = "battle_monsterattack_monster";
 
-    List<BattleMonsterAttackMonsterData> m_battleMonsterAttackMonsterDataDict;
+    List<BattleMonsterAttackMonsterData> m_battleMonsterAttackMonsterDataList;
     List<int> m_monsterIdList;
 
     public BattleMonsterAttackMonsterDataStorage(string path)
@@ -17,7 +17,7 @@ public class BattleMonsterAttackMonsterDataStorage : LogicDataStorageBase
     {
         get
         {
-            return m_battleMonsterAttackMonsterDataDict;
+            return m_battleMonsterAttackMonsterDataList;
         }
     }
 
@@ -35,13 +35,13 @@ public class BattleMonsterAttackMonsterDataStorage : LogicDataStorageBase
     /// </summary>
     public override void Load(PList plist)
     {
-        m_battleMonsterAttackMonsterDataDict = new List<BattleMonsterAttackMonsterData>();
+        m_battleMonsterAttackMonsterDataList = new List<BattleMonsterAttackMonsterData>();
         m_monsterIdList = new List<int>();
 
         foreach (KeyValuePair<string, object> item in plist)
         {
             BattleMonsterAttackMonsterData data = BattleMonsterAttackMonsterData.LoadFromPlist((PList)item.Value);
-            m_battleMonsterAttackMonsterDataDict.Add(data);
+            m_battleMonsterAttackMonsterDataList.Add(data);
 
             if (!m_monsterIdList.Contains(data.monster_id))
             {

@@ -18,11 +18,11 @@ public class CameraAutoSetResolution : MonoBehaviour
 
 	void Awake ()
     {
-        cashingCanvasComponent();
+        cashingCameraComponent();
         autoSetResolution();
     }
 
-    void cashingCanvasComponent()
+    void cashingCameraComponent()
     {
         m_camera = GetComponent<Camera>();
     }

@@ -234,9 +234,6 @@ public class CharacterAttackProcessor : IStateProcessor
     // 최소거리로 정렬
     private void updateTargetData()
     {
-        // minIndex and minDistance are not read. The sort below decides the order.
-        int minIndex = -1;
-        float minDistance = float.MaxValue;
         for (int i = 0; i < m_targetList.Count; ++i)
         {
             var target = m_targetList[i];
@@ -300,9 +297,8 @@ public class CharacterAttackProcessor : IStateProcessor
 		{
 			// Symbol stats are percentages. An attack of 1000 with a symbol stat of 150 gives
 			// 1500.
-			var x = m_parent.Stat.GetCurrentStat(CommonLogic.GetSymbolStat((SymbolType)(target.GetSymbol())));
-			var c = 0.01;
-			damage = BigInteger.DoubleMultiplication((damage * x), c);
+			var damagePercentBonus = m_parent.Stat.GetCurrentStat(CommonLogic.GetSymbolStat((SymbolType)(target.GetSymbol())));
+			damage = BigInteger.DoubleMultiplication((damage * damagePercentBonus), 0.01);
 		}
 
 		if(damage <= 0)
@@ -325,9 +321,9 @@ public class CharacterAttackProcessor : IStateProcessor
         damage = isCritical ? BigInteger.DoubleMultiplication(damage * m_parent.Stat.GetCurrentStat(CreatureStatType.CriticalDamage), 0.01) : damage;
         var animationType = isCritical ? CreatureAnimationType.kCriticalAttack : CreatureAnimationType.kAttack;
         // 공격 애니메이션 플레이!
-        var originalSpeed = m_parent.GetRenderer().GetLenth(animationType);
+        var animationLength = m_parent.GetRenderer().GetLenth(animationType);
         var currentAttackDelay = getAttackDelayStat();
-        var animationSpeed = getAttackAnimationSpeed(currentAttackDelay, originalSpeed);
+        var animationSpeed = getAttackAnimationSpeed(currentAttackDelay, animationLength);
 
         m_parent.GetRenderer().Play(animationType, true, animationSpeed);
 

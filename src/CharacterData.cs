@@ -43,7 +43,7 @@ public class CharacterData
         data.cost_type = (int)plist["cost_type"];
         data.cost = (double)plist["cost"];
 
-        // char_motion maps a level to a list of floats. The inner values must be real elements,
+        // char_motion maps an animation type to a list of floats. The inner values must be real elements,
         // because unboxing a double here throws. The inner keys are discarded, and the list
         // follows enumeration order.
         PList motionList = (PList)plist["char_motion"];
@@ -51,14 +51,14 @@ public class CharacterData
 
         foreach (KeyValuePair<string, object> motion in motionList)
         {
-            int level = int.Parse(motion.Key);
+            int animationType = int.Parse(motion.Key);
 
-            data.char_motion.Add(level, new List<float>());
+            data.char_motion.Add(animationType, new List<float>());
 
             PList PlistDelayData = (PList)motion.Value;
             foreach (KeyValuePair<string, object> values in PlistDelayData)
             {
-                data.char_motion[level].Add((float)values.Value);
+                data.char_motion[animationType].Add((float)values.Value);
             }
         }
 

@@ -64,7 +64,7 @@ public class CharacterDyingProcessor : IStateProcessor
 				m_parent.AttachSymbolMarkUI();
 
 				// 체력 재생성 및 체력바
-				var restoredHp = m_parent.Recover(m_parent.Stat.MaxHp);
+				m_parent.Recover(m_parent.Stat.MaxHp);
                 m_parent.ChangeState(CreatureState.kAttack);
 
                 updateCurrentPartyMemberDiedCreature();

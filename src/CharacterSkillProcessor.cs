@@ -18,9 +18,9 @@ public class CharacterSkillProcessor : PelbeLor.Library.IStateProcessor
     {
         m_parent = parent as Character;
         var character = parent as Character;
-        // Index 3 of char_motion is read as the skill motion's hit times; each entry is one
+        // The skill motion's entry of char_motion holds its hit times; each entry is one
         // delayed damage number.
-        m_motionTiming = character.Hero.data.char_motion[3];
+        m_motionTiming = character.Hero.data.char_motion[(int)CreatureAnimationType.kSkill];
         // Skill sound is picked by offsetting the hero id from CharacterStartId onto
         // character01_skill01, so hero ids and skill clip entries must stay in the same order.
         m_skillAudioClipType = (AudioClipType)(character.Hero.id - GameConstant.CharacterStartId + (int)AudioClipType.character01_skill01);
@@ -136,7 +136,7 @@ public class CharacterSkillProcessor : PelbeLor.Library.IStateProcessor
         var damage = timing.Count > 1 ? attack / timing.Count : attack;
         // The value sent to the Attacked and GetDamaged callbacks is one hit's share, capped at
         // the target's current hp.
-        var prevHp = damage > target.Stat.CurrentHp ? target.Stat.CurrentHp : damage;
+        var decreaseAmount = damage > target.Stat.CurrentHp ? target.Stat.CurrentHp : damage;
         target.DecreaseHp(attack, timing[0]);
 
         for(int i = 0; i < timing.Count; ++i)
@@ -158,12 +158,12 @@ public class CharacterSkillProcessor : PelbeLor.Library.IStateProcessor
 
         if (m_parent.Attacked != null)
         {
-            m_parent.Attacked(prevHp);
+            m_parent.Attacked(decreaseAmount);
         }
 
         if (target.GetDamaged != null)
         {
-            target.GetDamaged(prevHp);
+            target.GetDamaged(decreaseAmount);
         }
     }
 

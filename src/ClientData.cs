@@ -93,7 +93,7 @@ public class DungeonCamera : MonoBehaviour
         {
             // Sets or clears only the bit of the layer named "effect", leaving every other layer
             // in the mask as it is. This method reads the static Camera field, not m_camera, and
-            // nothing shown assigns that field.
+            // nothing assigns that field.
             Camera.cullingMask |= 1 << LayerMask.NameToLayer("effect");
 
         }

@@ -648,11 +648,8 @@ public class ClientSaveDataVersionManager
         #region 골드 키 보상, 크리스탈 우편 보상
 
         BigInteger mailRewardGoldenKeyAmount = new BigInteger(0);
-        BigInteger mailRewardCrystalAmount = new BigInteger(0);
-        int mailRewardCrystalTicketAmount = 0;
-
-        int reviveTicket = ClientSaveData.LoadReviveTicket();
-        int adRevive = ClientSaveData.LoadADSkipTicket();
+        BigInteger mailRewardTreasureGoldenKeyAmount = new BigInteger(0);
+        int mailRewardCrystalAmount = 0;
 
         var petInfoList = ClientSaveData.LoadPetInfoList(true);        
         var petGrowthInfoList = new PetGrowthInfoList();
@@ -695,16 +692,16 @@ public class ClientSaveDataVersionManager
         var treasureInfoList = ClientSaveData.LoadTreasureInfoList(true);
         for (int i = 0; i < treasureInfoList.treasureInfoList.Count; ++i)
         {
-            mailRewardCrystalTicketAmount += crystalRewardTreasure;
+            mailRewardCrystalAmount += crystalRewardTreasure;
 
             int treasureLv = treasureInfoList.treasureInfoList[i].passiveLevel;
             if (treasureLv > 0 && treasureLv <= goldenKeyRewardTreasureLevel.Length)
-                mailRewardCrystalAmount += goldenKeyRewardTreasureLevel[treasureLv - 1];
+                mailRewardTreasureGoldenKeyAmount += goldenKeyRewardTreasureLevel[treasureLv - 1];
         }
 
         ClientSaveData.RemoveTreasureInfoList();
 
-        if (mailRewardGoldenKeyAmount > 0 || mailRewardCrystalAmount > 0 || mailRewardCrystalTicketAmount > 0)
+        if (mailRewardGoldenKeyAmount > 0 || mailRewardTreasureGoldenKeyAmount > 0 || mailRewardCrystalAmount > 0)
         {
             var postInfoList = ClientSaveData.LoadPostInfoList();
 
@@ -717,24 +714,8 @@ public class ClientSaveDataVersionManager
                 newPostInfo.messageKey = "update_reward_mail2_desc";
                 newPostInfo.expiredTime = DateTime.MaxValue;
                 var newPostInfoRewardInfo = new PostRewardInfo();
-                newPostInfoRewardInfo.costType = 3; // 골드 키 3 코드 임시 삽입
+                newPostInfoRewardInfo.costType = (int)CostType.kGoldenKey; // 골드 키 3 코드 임시 삽입
                 newPostInfoRewardInfo.amount = double.Parse(mailRewardGoldenKeyAmount.ToString());
-                newPostInfoRewardInfo.id = 0;
-                newPostInfo.rewardInfo = newPostInfoRewardInfo;
-
-                postInfoList.postInfoList.Add(newPostInfo);
-            }
-            if (mailRewardCrystalTicketAmount > 0)
-            {
-                var newPostInfo = new PostInfo();
-                newPostInfo.titleUseStringKey = true;
-                newPostInfo.titleKey = "update_reward_mail3_name";
-                newPostInfo.messageUseStringKey = true;
-                newPostInfo.messageKey = "update_reward_mail3_desc";
-                newPostInfo.expiredTime = DateTime.MaxValue;
-                var newPostInfoRewardInfo = new PostRewardInfo();
-                newPostInfoRewardInfo.costType = 2; // 크리스탈 2 코드 임시 삽입
-                newPostInfoRewardInfo.amount = mailRewardCrystalTicketAmount;
                 newPostInfoRewardInfo.id = 0;
                 newPostInfo.rewardInfo = newPostInfoRewardInfo;
 
@@ -744,13 +725,29 @@ public class ClientSaveDataVersionManager
             {
                 var newPostInfo = new PostInfo();
                 newPostInfo.titleUseStringKey = true;
+                newPostInfo.titleKey = "update_reward_mail3_name";
+                newPostInfo.messageUseStringKey = true;
+                newPostInfo.messageKey = "update_reward_mail3_desc";
+                newPostInfo.expiredTime = DateTime.MaxValue;
+                var newPostInfoRewardInfo = new PostRewardInfo();
+                newPostInfoRewardInfo.costType = (int)CostType.kCrystal; // 크리스탈 2 코드 임시 삽입
+                newPostInfoRewardInfo.amount = mailRewardCrystalAmount;
+                newPostInfoRewardInfo.id = 0;
+                newPostInfo.rewardInfo = newPostInfoRewardInfo;
+
+                postInfoList.postInfoList.Add(newPostInfo);
+            }
+            if (mailRewardTreasureGoldenKeyAmount > 0)
+            {
+                var newPostInfo = new PostInfo();
+                newPostInfo.titleUseStringKey = true;
                 newPostInfo.titleKey = "update_reward_mail4_name";
                 newPostInfo.messageUseStringKey = true;
                 newPostInfo.messageKey = "update_reward_mail4_desc";
                 newPostInfo.expiredTime = DateTime.MaxValue;
                 var newPostInfoRewardInfo = new PostRewardInfo();
-                newPostInfoRewardInfo.costType = 3; // 골드 키 3 코드 임시 삽입
-                newPostInfoRewardInfo.amount = double.Parse(mailRewardCrystalAmount.ToString());
+                newPostInfoRewardInfo.costType = (int)CostType.kGoldenKey; // 골드 키 3 코드 임시 삽입
+                newPostInfoRewardInfo.amount = double.Parse(mailRewardTreasureGoldenKeyAmount.ToString());
                 newPostInfoRewardInfo.id = 0;
                 newPostInfo.rewardInfo = newPostInfoRewardInfo;
 

@@ -133,8 +133,7 @@ public class ClientTimeManager : TMonoSingleton<ClientTimeManager>, IPassiveTarg
 		{
 			var utcTime = UtcTime;
 			// Midnight of the first of the month.
-			var lastWeekResetTime = utcTime.AddSeconds(-utcTime.TimeOfDay.TotalSeconds).AddDays(-(utcTime.Day - 1));
-			return lastWeekResetTime;
+			return utcTime.AddSeconds(-utcTime.TimeOfDay.TotalSeconds).AddDays(-(utcTime.Day - 1));
 		}
 	}
 
@@ -283,6 +282,6 @@ public class ClientTimeManager : TMonoSingleton<ClientTimeManager>, IPassiveTarg
     public void UpdateFrameTarget()
     {
         // Scales of 3 or more drop to 30 fps, others use 45.
-        Application.targetFrameRate = (Time.timeScale >= 3) ? 30 : 45;
+        Application.targetFrameRate = (Time.timeScale >= 3) ? 30 : ApplicationMain.TargetFrameRate;
     }
 }

@@ -82,15 +82,15 @@ public class NetworkConfigData
     public ServerConfigData GetConfig(int version)
     {
         int found = 0;
-        ServerConfigData retengData = null;
+        ServerConfigData foundConfig = null;
         foreach (KeyValuePair<int, ServerConfigData> item in serverConfigDict)
         {
-            if (retengData == null)
+            if (foundConfig == null)
             {
                 if (item.Key > version)
                     continue;
 
-                retengData = item.Value;
+                foundConfig = item.Value;
                 found = item.Key;
             }
 
@@ -98,13 +98,13 @@ public class NetworkConfigData
             {
                 if (item.Key <= version)
                 {
-                    retengData = item.Value;
+                    foundConfig = item.Value;
                     found = item.Key;
                 }
             }
         }
         
-        return retengData;
+        return foundConfig;
     }
 
     //------------------------------
@@ -283,12 +283,9 @@ public class ServerStatusChecker : MonoBehaviour
 
         UIIndicator.Display(true);
 
-		bool newBundle = false;
-		bool checkBundleDone = false;
         if (downloadBundle)
         {
             yield return StartCoroutine(downloadAssetData(serviceStatusInfo.Bundle));
-            checkBundleDone = true;
         }
         else
         {
@@ -475,13 +472,11 @@ public class ServerStatusChecker : MonoBehaviour
     IEnumerator downloadAssetData(string bundleUrl)
     {
         bool isDone = false;
-        bool isNewData = false;
 
         TMonoSingleton<AssetBundleDownLoader>.Instance.SetURL(bundleUrl, bundleUrl);
 
-        // The callback's result is stored but not used; Download always runs afterward.
+        // The callback's result is not used; Download always runs afterward.
         yield return StartCoroutine(TMonoSingleton<AssetBundleDownLoader>.Instance.CheckNewVersion((r) => {
-                                        isNewData = r;
                                         isDone = true;
                                       }));
 
