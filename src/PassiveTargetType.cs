@@ -1,6 +1,5 @@
 /// <summary>
-/// Values of the passive table's target_type. The game-speed buff is 901 (the purchase popups
-/// test target_type == 901 for kGameSpeed_Fix).
+/// Values of the passive table's target_type. The game-speed buff is 901 (kGameSpeed_Fix).
 /// </summary>
 public enum PassiveTargetType
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// The confirm button's index is 1, as in the other popups' index == 1.
+/// The confirm button's index.
 /// </summary>
 public enum PopupButtonType
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Popup button indexes: the right (confirm) button is 1, as in the other popups' index == 1.
+/// Popup button indexes: the left (cancel) button is 0 and the right (confirm) button is 1.
 /// </summary>
 public enum SelectButton
 {

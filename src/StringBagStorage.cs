@@ -11,7 +11,7 @@ public class StringBagStorage : LogicDataStorageBase
     // 언어가 변경되었다.
     public static System.Action<SupportLanguage> LanguageChanged;
 
-    private List<SupportLanguage> m_plistFileName;
+    private List<SupportLanguage> m_supportLanguages;
     private Dictionary<string, string> m_stringBag;
     private readonly string m_kDatabasePath;
 
@@ -26,7 +26,7 @@ public class StringBagStorage : LogicDataStorageBase
     {
         m_kDatabasePath = path;
 
-        m_plistFileName = new List<SupportLanguage>();
+        m_supportLanguages = new List<SupportLanguage>();
 
         addSupportLanguage(SupportLanguage.kEnglish, "en");
         addSupportLanguage(SupportLanguage.kKorean, "ko");
@@ -166,7 +166,7 @@ public class StringBagStorage : LogicDataStorageBase
     /// </summary>
     private void addSupportLanguage(SupportLanguage language, string code)
     {
-        m_plistFileName.Add(language);
+        m_supportLanguages.Add(language);
     }
 
     /// <summary>
@@ -237,7 +237,7 @@ public class StringBagStorage : LogicDataStorageBase
 
         // Unregistered languages become English before the file name is built and before the
         // choice is saved.
-        language = m_plistFileName.Contains(language) ? language : SupportLanguage.kEnglish;
+        language = m_supportLanguages.Contains(language) ? language : SupportLanguage.kEnglish;
         CurrentSupportedLanguage = language;
         LoadString("string_" + GetLanguageCode(language));
 

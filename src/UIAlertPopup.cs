@@ -33,11 +33,11 @@ public class UIAlertPopup : UIPopupBase
 
     public void OkayButtonClicked()
     {
-        buttonClickEvent(1, true);
+        buttonClickEvent((int)SelectButton.kRight, true);
     }
 
     public void CancelButtonClicked()
     {
-        buttonClickEvent(0, true);
+        buttonClickEvent((int)SelectButton.kLeft, true);
     }
 }

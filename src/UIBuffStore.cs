@@ -171,7 +171,7 @@ public class UIBuffStore : MonoBehaviour, IPassiveOwner
             popupDelegate.ButtonClicked += (index) =>
             {
                 // Only button index 1 confirms the gem purchase; any other index cancels.
-                if (index == 1)
+                if (index == (int)PopupButtonType.kOk)
                     purchase(costType, cost, info, storeProductData, cell);
             };
 

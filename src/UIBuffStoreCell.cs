@@ -32,9 +32,9 @@ public class UIBuffStoreCell : MonoBehaviour
         m_selectPurchaseButton = selectPurchaseButton;
     }
 
-    public void SetProductInfo(StoreProductInfo info, Sprite m_defaultBackgroundSprite)
+    public void SetProductInfo(StoreProductInfo info, Sprite defaultBackgroundSprite)
     {
-        m_imageBackground.sprite = m_defaultBackgroundSprite;
+        m_imageBackground.sprite = defaultBackgroundSprite;
         m_info = info;
         // Throws if the product id is not in the table; updateStoreInfo removes such entries
         // before cells are filled.

@@ -40,9 +40,9 @@ public class UICrystalStoreCell : MonoBehaviour
         m_selectPurchaseButton = selectPurchaseButton;
     }
 
-    public void SetProductInfo(StoreProductInfo info, Sprite m_defaultBackgroundSprite)
+    public void SetProductInfo(StoreProductInfo info, Sprite defaultBackgroundSprite)
     {
-        m_imageBackground.sprite = m_defaultBackgroundSprite;
+        m_imageBackground.sprite = defaultBackgroundSprite;
 
         m_info = info;
         m_data = TMonoSingleton<LogicDataManager>.Instance.StoreProductDataStorage.StoreProductDataDict[info.storeProductDataId];

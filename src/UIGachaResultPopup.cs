@@ -30,12 +30,12 @@ public class UIGachaResultPopup : UIPopupBase
 
     public void OkayButtonClicked()
     {
-        buttonClickEvent(1, true);
+        buttonClickEvent((int)SelectButton.kRight, true);
     }
 
     public void SummonAgainButtonClicked()
     {
-        buttonClickEvent(0, true);
+        buttonClickEvent((int)SelectButton.kLeft, true);
         m_summonAgain(m_summonId);
     }
 }

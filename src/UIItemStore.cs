@@ -61,7 +61,7 @@ public class UIItemStore : MonoBehaviour
         }
 
         //아이템 상점 고정, Api데이터로 구분이전 코딩
-        int storeType = 2;
+        int storeType = (int)StoreType.kItem;
         // Indexing throws if the store table has no entry for this store id. The value itself is
         // not used further here.
         StoreData storeData = TMonoSingleton<LogicDataManager>.Instance.StoreDataStorage.StoreDataDict[storeType];
@@ -179,7 +179,7 @@ public class UIItemStore : MonoBehaviour
         }
 
         //게임속도일 경우
-        if(data.type == 12)
+        if(data.type == (int)StoreItemType.kPassiveSkill)
         {
             //타입아이디로 보상 패시브 정보 가져오기
             PassiveData passiveData = TMonoSingleton<LogicDataManager>.Instance.PassiveDataStorage.PassiveDataDict[data.type_id];
@@ -188,7 +188,7 @@ public class UIItemStore : MonoBehaviour
             List<Passive> passives = TMonoSingleton<UserManager>.Instance.userPlayer.userPassive.GetPassives(PassiveOwnerType.kReward);
 
             //게임속도일 경우 1번, 아닐 경우 0 (id체크로 코딩한 곳 고침)
-            bool isGameSpeedBuff = passiveData.target_type == 901;
+            bool isGameSpeedBuff = passiveData.target_type == (int)PassiveTargetType.kGameSpeed_Fix;
 
             //보상 패시브에 보유 중인지 확인
             Passive gamespeedPassive = passives.Find(x =>
@@ -213,7 +213,7 @@ public class UIItemStore : MonoBehaviour
                 popupViewDelegate.ButtonClicked += ((int index) =>
                 {
                     //정보
-                    if (index == 1)
+                    if (index == (int)PopupButtonType.kOk)
                     {
                         checkPurchaseCrystal(data, info);
                     }
@@ -249,7 +249,7 @@ public class UIItemStore : MonoBehaviour
             PopupViewDelegate popupViewDelegate = new PopupViewDelegate();
             popupViewDelegate.ButtonClicked += ((int index) =>
             {
-                if (index == 1)
+                if (index == (int)PopupButtonType.kOk)
                 {
                     purchase(costType, cost, info, data);
                 }
@@ -307,7 +307,7 @@ public class UIItemStore : MonoBehaviour
             // percent per level. For example, count 100, value 110 and level 3 give 100 × 1.1² =
             // 121. At level 1 or below the reward is count unchanged, and a value of 100 gives no
             // growth.
-            if (data.type == 1)
+            if (data.type == (int)CostType.kGold)
             {
                 int level = TMonoSingleton<DungeonManager>.Instance.GetNormalDungeon().Level; 
                 double cumulative = TMonoSingleton<LogicDataManager>.Instance.GlobalValueDataStorage.GlobalValueData.store_ads_gold_value * 0.01;

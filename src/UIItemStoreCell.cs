@@ -58,9 +58,9 @@ public class UIItemStoreCell : MonoBehaviour
     /// Cells are reused by the scroll view, so every branch resets the reward image and the timer.
     /// Otherwise state from a previously shown product would stay visible.
     /// </summary>
-    public void SetProductInfo(DSClientData.StoreProductInfo info, Sprite m_defaultBackgroundSprite)
+    public void SetProductInfo(DSClientData.StoreProductInfo info, Sprite defaultBackgroundSprite)
     {
-        m_imageBackground.sprite = m_defaultBackgroundSprite;
+        m_imageBackground.sprite = defaultBackgroundSprite;
 
         m_info = info;
         m_data = TMonoSingleton<LogicDataManager>.Instance.StoreProductDataStorage.StoreProductDataDict[info.storeProductDataId];
@@ -71,7 +71,7 @@ public class UIItemStoreCell : MonoBehaviour
 
         // Type 1 indexes the sprite list at type minus 1 and shows the same level-scaled amount
         // that purchase grants, so the displayed amount and the granted amount agree.
-        if (m_data.type == 1)
+        if (m_data.type == (int)CostType.kGold)
         {
             CommonLogic.EnableSprite(m_imageReward, m_spriteCostType[m_data.type - 1], false);
             m_imageReward.rectTransform.sizeDelta = new Vector2(30.0f, 30.0f);
@@ -94,7 +94,7 @@ public class UIItemStoreCell : MonoBehaviour
             m_textTimer.text = string.Empty;
             m_objectTimer.SetActive(false);
         }
-        else if (m_data.type == 12)
+        else if (m_data.type == (int)StoreItemType.kPassiveSkill)
         {
             //게임속도는 이미지 없어서 unity 오류 나서 안보이게 처리
             CommonLogic.DisableSprite(m_imageReward);

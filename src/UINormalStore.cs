@@ -54,7 +54,7 @@ public class UINormalStore : MonoBehaviour
             beforeStoreInfo = new DSClientData.NormalStoreInfo();
         }
 
-        int storeType = 1;
+        int storeType = (int)StoreType.kIngame;
         StoreData storeData = TMonoSingleton<LogicDataManager>.Instance.StoreDataStorage.StoreDataDict[storeType];
 
         //새로 추가된 상품 체크
@@ -154,7 +154,7 @@ public class UINormalStore : MonoBehaviour
         }
 
         //게임속도일 경우
-        if (data.type == 12)
+        if (data.type == (int)StoreItemType.kPassiveSkill)
         {
             //타입아이디로 보상 패시브 정보 가져오기
             PassiveData passiveData = TMonoSingleton<LogicDataManager>.Instance.PassiveDataStorage.PassiveDataDict[data.type_id];
@@ -163,7 +163,7 @@ public class UINormalStore : MonoBehaviour
             List<Passive> passives = TMonoSingleton<UserManager>.Instance.userPlayer.userPassive.GetPassives(PassiveOwnerType.kReward);
 
             //게임속도일 경우 1번, 아닐 경우 0 (id체크로 코딩한 곳 고침)
-            bool isGameSpeedBuff = passiveData.target_type == 901;
+            bool isGameSpeedBuff = passiveData.target_type == (int)PassiveTargetType.kGameSpeed_Fix;
 
             //보상 패시브에 보유 중인지 확인
             Passive gamespeedPassive = passives.Find(x =>
@@ -187,7 +187,7 @@ public class UINormalStore : MonoBehaviour
                 popupViewDelegate.ButtonClicked += ((int index) =>
                 {
                     //정보
-                    if (index == 1)
+                    if (index == (int)PopupButtonType.kOk)
                     {
                         checkPurchaseCrystal(data, info);
                     }
@@ -222,7 +222,7 @@ public class UINormalStore : MonoBehaviour
             PopupViewDelegate popupViewDelegate = new PopupViewDelegate();
             popupViewDelegate.ButtonClicked += ((int index) =>
             {
-                if (index == 1)
+                if (index == (int)PopupButtonType.kOk)
                 {
                     purchase(costType, cost, info, data);
                 }
@@ -324,7 +324,7 @@ public class UINormalStore : MonoBehaviour
 
         // Gold is scaled by level: count × (store_ads_gold_value / 100)^(level − 1). For example,
         // count 100, value 110 and level 3 give 121. Level 1 gives the count unchanged.
-        if (data.type == 1)
+        if (data.type == (int)CostType.kGold)
         {
             int level = TMonoSingleton<DungeonManager>.Instance.GetNormalDungeon().Level;
             double cumulative = TMonoSingleton<LogicDataManager>.Instance.GlobalValueDataStorage.GlobalValueData.store_ads_gold_value * 0.01;

@@ -166,7 +166,7 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
 
             // Target type 901 is the value this popup checks to treat a passive as the game-speed
             // buff.
-            bool isGameSpeedBuff = passiveData.target_type == 901;
+            bool isGameSpeedBuff = passiveData.target_type == (int)PassiveTargetType.kGameSpeed_Fix;
             // For a game-speed buff, any reward passive that already fixes the game speed counts
             // as a match, even if its id is different. This is because two speed buffs replace
             // each other rather than adding up. For any other passive, only the same id counts.
@@ -267,7 +267,7 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
             PassiveData passiveData = LogicDataManager.Instance.PassiveDataStorage.PassiveDataDict[productData.type_id];
             List<Passive> currentPassives = UserManager.Instance.userPlayer.userPassive.GetPassives(PassiveOwnerType.kReward);
 
-            bool isGameSpeedBuff = passiveData.target_type == 901;
+            bool isGameSpeedBuff = passiveData.target_type == (int)PassiveTargetType.kGameSpeed_Fix;
             Passive targetPassive = currentPassives.Find(x => (isGameSpeedBuff && x.targetType == PassiveTargetType.kGameSpeed_Fix) ? true : x.id == productData.type_id);
             if (targetPassive != null)
             {
@@ -346,7 +346,7 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
             PassiveData passiveData = LogicDataManager.Instance.PassiveDataStorage.PassiveDataDict[productData.type_id];
             List<Passive> currentPassives = UserManager.Instance.userPlayer.userPassive.GetPassives(PassiveOwnerType.kReward);
 
-            bool isGameSpeedBuff = passiveData.target_type == 901;
+            bool isGameSpeedBuff = passiveData.target_type == (int)PassiveTargetType.kGameSpeed_Fix;
             Passive targetPassive = currentPassives.Find(x => (isGameSpeedBuff && x.targetType == PassiveTargetType.kGameSpeed_Fix) ? true : x.id == productData.type_id);
             if (targetPassive != null)
             {
@@ -524,7 +524,7 @@ public class UIPurchaseGameSpeedPopup : UIPopupBase
             targetData.target = data.type;
             targetData.option = data.type_id;
 
-            if (data.type == 1)
+            if (data.type == (int)CostType.kGold)
             {
                 var normal = DungeonManager.Instance.GetNormalDungeon();
                 int dungeonLevel = normal.Level;

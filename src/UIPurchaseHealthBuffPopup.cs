@@ -102,7 +102,7 @@ public class UIPurchaseHealthBuffPopup : UIPopupBase
     public void CancelButtonClicked()
     {
         SoundManager.Instance.PlaySFX(DSAudioClipBox.GetAudioClip(AudioClipType.bt_activeSkill));
-        buttonClickEvent(0, true);
+        buttonClickEvent((int)SelectButton.kLeft, true);
     }
 
     public void OnClickButton1()
@@ -123,13 +123,13 @@ public class UIPurchaseHealthBuffPopup : UIPopupBase
 
         // For type 12 rewards, asks for confirmation when the player already holds a matching
         // reward passive, or any fixed game-speed passive if this is a speed buff.
-        if (data.type == 12)
+        if (data.type == (int)StoreItemType.kPassiveSkill)
         {
             PassiveData passiveData = LogicDataManager.Instance.PassiveDataStorage.PassiveDataDict[data.type_id];
             List<Passive> list = UserManager.Instance.userPlayer.userPassive.GetPassives(PassiveOwnerType.kReward);
             // 901 is treated as the game-speed target type; any existing kGameSpeed_Fix passive
             // then counts as a match, whatever its id.
-            bool isGameSpeedBuff = passiveData.target_type == 901; //속도 올리기
+            bool isGameSpeedBuff = passiveData.target_type == (int)PassiveTargetType.kGameSpeed_Fix; //속도 올리기
 
             Passive passive = list.Find(x => {
                 if (isGameSpeedBuff && x.targetType == PassiveTargetType.kGameSpeed_Fix)
@@ -142,7 +142,7 @@ public class UIPurchaseHealthBuffPopup : UIPopupBase
                 PopupViewDelegate viewDelegate = new PopupViewDelegate();
                 viewDelegate.ButtonClicked += (int index) =>
                 {
-                    if (index == 1)
+                    if (index == (int)SelectButton.kRight)
                     {
                         // Only index 1 (confirm) purchases; any other button just closes the
                         // alert.
@@ -198,7 +198,7 @@ public class UIPurchaseHealthBuffPopup : UIPopupBase
                         uigame.CheckTopMenuBuffIconTimer();
                     }
 
-                    buttonClickEvent(0, true);
+                    buttonClickEvent((int)SelectButton.kLeft, true);
                     UIManager.Instance.PopupController.DisplayAlertPopup(LogicDataManager.Instance.StringBagStorage.GetString("popup_title_ads_reward")
                         , useADSkipTicket ? LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_adsbox_ticket") : LogicDataManager.Instance.StringBagStorage.GetString("popup_desc_ads_reward"));
                 }
@@ -219,7 +219,7 @@ public class UIPurchaseHealthBuffPopup : UIPopupBase
         }
 
         // 신규 판매 중인 아이템은 기본 정보 추가
-        int storeType = 1;
+        int storeType = (int)StoreType.kIngame;
         StoreData storeData = LogicDataManager.Instance.StoreDataStorage.StoreDataDict[storeType];
         foreach (var aData in LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict)
         {

@@ -88,7 +88,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
     public void CancelButtonClicked()
     {
         SoundManager.Instance.PlaySFX(DSAudioClipBox.GetAudioClip(AudioClipType.bt_activeSkill));
-        buttonClickEvent(0, true);
+        buttonClickEvent((int)SelectButton.kLeft, true);
     }
 
     public void OnClickButton1()
@@ -116,7 +116,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
                 adCoolTime.lastDisplayingTime = ClientTimeManager.Instance.UtcTime.AddSeconds(LogicDataManager.Instance.GlobalValueDataStorage.GlobalValueData.pvp_energy_recharge_ads_cost);
                 ClientSaveData.SavePetWarTicketADDelayTime(adCoolTime);
 
-                buttonClickEvent(0, true);
+                buttonClickEvent((int)SelectButton.kLeft, true);
             }
         }, "펫 결투장 입장권 충전");
     }
@@ -129,8 +129,6 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
     {
         DSClientData.DungeonTicketInfo dungeonTicketInfo = UserManager.Instance.GetDungeonTicketInfo(DungeonType.kPet);
         int maxValue = (int)UserManager.Instance.GetTicketMaxCount(DungeonType.kPet);
-        // Read but unused here.
-        double nextChargeCost = UserManager.Instance.GetTicketRechargeTime(DungeonType.kPet);
 
         if (isMax)
         {
@@ -162,7 +160,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
             // Crystals are spent only when the player confirms with index 1; the sufficiency check
             // happens before the confirmation popup, not again afterwards.
             viewDelegate.ButtonClicked += (int index) => {
-                if (index == 1)
+                if (index == (int)SelectButton.kRight)
                 {
                     UserManager.Instance.AddCost(CostType.kCrystal, -cost);
 
@@ -175,7 +173,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
                     // Adds one ticket even though the cost log describes a full recharge.
                     addPetWarTicket(false);
 
-                    buttonClickEvent(0, true);
+                    buttonClickEvent((int)SelectButton.kLeft, true);
                 }
             };
 
@@ -186,13 +184,13 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
         else
         {
             UIManager.Instance.PopupController.DisplayNotEnoughCrystalPopup();
-            buttonClickEvent(0, true);
+            buttonClickEvent((int)SelectButton.kLeft, true);
         }
     }
     public void OkayButtonClicked()
     {
         SoundManager.Instance.PlaySFX(DSAudioClipBox.GetAudioClip(AudioClipType.bt_navigation));
-        buttonClickEvent(1, true);
+        buttonClickEvent((int)SelectButton.kRight, true);
     }
 
     /// <summary>
@@ -207,7 +205,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
         }
 
         // 신규 판매 중인 아이템은 기본 정보 추가
-        int storeType = 1;
+        int storeType = (int)StoreType.kIngame;
         StoreData storeData = LogicDataManager.Instance.StoreDataStorage.StoreDataDict[storeType];
         foreach (var aData in LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict)
         {
@@ -278,7 +276,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
         }
 
         // 신규 판매 중인 아이템은 기본 정보 추가
-        int storeType = 2;
+        int storeType = (int)StoreType.kItem;
         StoreData storeData = LogicDataManager.Instance.StoreDataStorage.StoreDataDict[storeType];
         foreach (var aData in LogicDataManager.Instance.StoreProductDataStorage.StoreProductDataDict)
         {
@@ -361,7 +359,7 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
             targetData.target = data.type;
             targetData.option = data.type_id;
 
-            if (data.type == 1)
+            if (data.type == (int)CostType.kGold)
             {
                 int stage = DungeonManager.Instance.GetNormalDungeon().Level;
                 double rate = (LogicDataManager.Instance.GlobalValueDataStorage.GlobalValueData.store_ads_gold_value * 0.01);
@@ -384,12 +382,12 @@ public class UIPurchasePetWarTicketPopup : UIPopupBase
 
             save();
 
-            buttonClickEvent(0, true);
+            buttonClickEvent((int)SelectButton.kLeft, true);
         }
         else if (costType == CostType.kCrystal)
         {
             UIManager.Instance.PopupController.DisplayNotEnoughCrystalPopup();
-            buttonClickEvent(0, true);
+            buttonClickEvent((int)SelectButton.kLeft, true);
         }
         else
         {

@@ -55,12 +55,12 @@ public class UIRankingRewardDetailPopup : UIPopupBase
     public void CancelButtonClicked()
     {
         SoundManager.Instance.PlaySFX(DSAudioClipBox.GetAudioClip(AudioClipType.bt_navigation));
-        buttonClickEvent(0, true);
+        buttonClickEvent((int)SelectButton.kLeft, true);
     }
 
     public void OkayButtonClicked()
     {
         SoundManager.Instance.PlaySFX(DSAudioClipBox.GetAudioClip(AudioClipType.bt_activeSkill));
-        buttonClickEvent(1, true);
+        buttonClickEvent((int)SelectButton.kRight, true);
     }
 }

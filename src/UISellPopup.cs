@@ -35,11 +35,11 @@ public class UISellPopup : UIPopupBase
 
     public void OkayButtonClicked()
     {
-        buttonClickEvent(1, true);
+        buttonClickEvent((int)SelectButton.kRight, true);
     }
 
     public void CancelButtonClicked()
     {
-        buttonClickEvent(0, true);
+        buttonClickEvent((int)SelectButton.kLeft, true);
     }
 }

@@ -22,6 +22,6 @@ public class UITermsPopup : UIPopupBase
 
     public void OkayButtonClicked()
     {
-        buttonClickEvent(1, true);
+        buttonClickEvent((int)SelectButton.kRight, true);
     }
 }

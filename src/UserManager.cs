@@ -294,7 +294,7 @@ public class UserManager : TMonoSingleton<UserManager>
         foreach (var item in LogicDataManager.Instance.MonsterPosGroupDataStorage.MonsterPosGroupDataDict)
         {
             if (level <= item.Value.last_stage_id
-                && item.Value.dungeon_type == 1)
+                && item.Value.dungeon_type == (int)DungeonType.kNormal)
             {
                 if (mpData != null)
                 {
@@ -413,11 +413,11 @@ public class UserManager : TMonoSingleton<UserManager>
         }
         else if (type == CostType.kReviveTicket)
         {
-            return new BigInteger((long)ReviveTicket);
+            return new BigInteger(ReviveTicket);
         }
         else if (type == CostType.kSkipADTicket)
         {
-            return new BigInteger((long)ADSkipTicket);
+            return new BigInteger(ADSkipTicket);
         }
 
         return new BigInteger(0L);
@@ -821,12 +821,10 @@ public class UserManager : TMonoSingleton<UserManager>
 
     /// <summary>
     /// Removes and disposes every creature in the party. It works on a copy because RemoveCreature
-    /// changes the group's list. The pos value is never used.
+    /// changes the group's list.
     /// </summary>
     public void DisableCurrentParty()
     {
-        Vector3 pos = new Vector3(5000.0f, 5000.0f, 0.0f);
-        
         List<Creature> creatures = new List<Creature>(userPlayer.GetCreatureGroup().GetCreatures());
         for (int i = 0; i < creatures.Count; ++i)
         {
@@ -1125,7 +1123,6 @@ public class UserManager : TMonoSingleton<UserManager>
         {
             var removeTargets = new List<DailyPackageContent>();
             var postInfoList = ClientSaveData.LoadPostInfoList();
-            bool isPostInfoChanged = false;
             for (int i = 0; i < dailyPackageContentList.dailyPacakgeContentList.Count; i++)
             {
                 var dailyPackageContent = dailyPackageContentList.dailyPacakgeContentList[i];
@@ -1154,8 +1151,6 @@ public class UserManager : TMonoSingleton<UserManager>
                         postInfo.rewardInfo.costType = dailyPackageContent.costType;
                         postInfo.rewardInfo.amount = dailyPackageContent.amount;
                         postInfoList.postInfoList.Add(postInfo);
-
-                        isPostInfoChanged = true;
                     }
 
                     if (dailyPackageContent.receivedCount >= dailyPackageContent.totalReceiveCount)

@@ -217,8 +217,8 @@ public class UserPet
 
         // Grade conditions sit in blocks of 10 from 721. Grade 2 gives 731, and symbol s within
         // that grade gives 731 + s.
-        int count = (10 * (grade - 1));
-        var petConditionType = (PassiveConditionType)(721 + count);
+        int conditionOffset = (10 * (grade - 1));
+        var petConditionType = (PassiveConditionType)(721 + conditionOffset);
         passives = UserManager.Instance.userPlayer.userPassive.GetPassives(petConditionType);
         petCount = pets.FindAll(x => x.grade == grade).Count;
         for (int passiveIndex = 0; passiveIndex < passives.Count; ++passiveIndex)
@@ -226,8 +226,8 @@ public class UserPet
             passives[passiveIndex].AddConditionCount(petCount);
         }
 
-        count = count + symbol;
-        var petConditionType2 = (PassiveConditionType)(721 + count);
+        conditionOffset = conditionOffset + symbol;
+        var petConditionType2 = (PassiveConditionType)(721 + conditionOffset);
         passives = UserManager.Instance.userPlayer.userPassive.GetPassives(petConditionType2);
         petCount = pets.FindAll(x => x.grade == grade && x.data.symbol == symbol).Count;
         for (int passiveIndex = 0; passiveIndex < passives.Count; ++passiveIndex)
@@ -323,10 +323,10 @@ public class UserPet
                     }
                     else
                     {
-                        var passiveData = new DSClientData.PassiveSkillInfo();
-                        passiveData.id = pets[petIndex].passives[passiveIndex].id;
-                        passiveData.level = pets[petIndex].passives[passiveIndex].level;
-                        petInfo.passiveInfos.Add(passiveData);
+                        var newPassiveInfo = new DSClientData.PassiveSkillInfo();
+                        newPassiveInfo.id = pets[petIndex].passives[passiveIndex].id;
+                        newPassiveInfo.level = pets[petIndex].passives[passiveIndex].level;
+                        petInfo.passiveInfos.Add(newPassiveInfo);
                     }
                 }
             }
