@@ -29,7 +29,7 @@ public class SaveDataTests
         treasures.treasureInfoList.Add(new TreasureInfo { dataId = 1, passiveLevel = 2 });
         ClientSaveData.SaveTreasureInfoList(treasures);
         var passives = new RewardPassiveInfoList();
-        passives.rewardPassiveInfoList.Add(new RewardPassiveInfo { passiveId = 741201, passiveLevel = 1, passiveTargetType = 901 });
+        passives.rewardPassiveInfoList.Add(new RewardPassiveInfo { passiveId = 741201, passiveLevel = 1, passiveTargetType = (int)PassiveTargetType.kGameSpeed_Fix });
         ClientSaveData.SaveRewardPassiveInfoList(passives);
     }
 
@@ -57,7 +57,7 @@ public class SaveDataTests
             Assert.Equal(790005, Assert.Single(ClientSaveData.LoadRewardPassiveInfoList().rewardPassiveInfoList).passiveId);
             // Pet level 100 gives 300 golden keys a level; the level 2 treasure 500 crystals and
             // 60000 golden keys.
-            Assert.Equal(new[] { (3, 30000.0), (2, 500.0), (3, 60000.0) },
+            Assert.Equal(new[] { ((int)CostType.kGoldenKey, 30000.0), ((int)CostType.kCrystal, 500.0), ((int)CostType.kGoldenKey, 60000.0) },
                 ClientSaveData.LoadPostInfoList().postInfoList.Select(x => (x.rewardInfo.costType, x.rewardInfo.amount)));
         }
 
